@@ -12,7 +12,6 @@ using static System.Windows.Forms.VisualStyles.VisualStyleElement.StartPanel;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.Window;
 using SlimDX;
 using SlimDX.DirectInput;
-using WMPLib;
 using System.CodeDom.Compiler;
 using Microsoft.Win32;
 using static System.IO.Directory;
@@ -20,9 +19,6 @@ using static System.IO.File;
 using System.Reflection;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.TrackBar;
 using System.Data;
-using InputSimulatorEx;
-using InputSimulatorEx.Native;
-using VideoDisplayUtilityChangeResolution;
 
 namespace PcGameConsole
 {
@@ -295,6 +291,54 @@ namespace PcGameConsole
         }
 
         /// <summary>
+        /// Rewrites GamesList.config without the lines of these games; paths are compared without
+        /// regard to case.
+        /// </summary>
+        private void RemoveGames(List<GameListItem> games)
+        {
+            lock (logFile)
+            {
+                string configFile = GetUserSpecificFolder() + @"\GamesList.config";
+                if (!File.Exists(configFile))
+                {
+                    return;
+                }
+                HashSet<string> paths = new HashSet<string>(games.Select(g => g.GameEXEPath), StringComparer.OrdinalIgnoreCase);
+                File.WriteAllLines(configFile, File.ReadAllLines(configFile).Where(l => !paths.Contains(l.Split(',')[0])).ToArray());
+            }
+        }
+
+        /// <summary>
+        /// Appends games to GamesList.config, one line a game, leaving out those already saved.
+        /// </summary>
+        private void AddGames(List<GameListItem> games)
+        {
+            lock (logFile)
+            {
+                HashSet<string> saved = new HashSet<string>(ReadLoadedGames().Select(g => g.GameEXEPath), StringComparer.OrdinalIgnoreCase);
+                List<string> lines = games.Select(g => g.GameEXEPath).Where(saved.Add).ToList();
+                if (lines.Any())
+                {
+                    File.AppendAllLines(GetUserSpecificFolder() + @"\GamesList.config", lines);
+                }
+            }
+        }
+
+        // Saves a cover as <gameName>.png in the data folder.
+        private bool WriteImage(byte[] image, string gameName)
+        {
+            try
+            {
+                File.WriteAllBytes(GetUserSpecificFolder() + @"\" + gameName + ".png", image);
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
         /// Because the image comes from a byte copy, the cover file is never locked while it is
         /// shown, and it can be replaced or deleted.
         /// </summary>
@@ -338,7 +382,7 @@ namespace PcGameConsole
         /// queued for HandleCreated and runs once, since the handler removes itself. Errors from a
         /// disposed or closing form are swallowed so background callers do not crash.
         /// </summary>
-        private void RunOnUiThread(Action action, bool synchronous = true)
+        private void RunOnUiThread(Action action, bool wait = true)
         {
             if (action == null || IsDisposed || Disposing) return;
             try
@@ -350,7 +394,7 @@ namespace PcGameConsole
                     onCreated = (s, e) =>
                     {
                         HandleCreated -= onCreated;
-                        RunOnUiThread(action, synchronous);
+                        RunOnUiThread(action, wait);
                     };
                     HandleCreated += onCreated;
                     return;
@@ -358,9 +402,9 @@ namespace PcGameConsole
 
                 if (InvokeRequired)
                 {
-                    // With synchronous false, BeginInvoke is used so the caller does not wait.
+                    // With wait false, BeginInvoke is used so the caller does not wait.
                     // This avoids deadlocks when the UI thread is blocked waiting on the caller.
-                    if (synchronous)
+                    if (wait)
                         Invoke(action);
                     else
                         BeginInvoke(action);
@@ -537,6 +581,124 @@ namespace PcGameConsole
             if (dv == null) return;
             ApplySearchFilter(SearchGames.Text);
             PopulateListView(dv);
+        }
+
+        /// <summary>
+        /// A ticked game that is not saved yet is queued to be added; an unticked saved game is
+        /// queued to be removed. Ticks that PopulateListView sets are ignored.
+        /// </summary>
+        private void listView1_ItemCheck(object sender, ItemCheckEventArgs e)
+        {
+            if (_suppressListViewCheckEvents) return;
+
+            string path = BuildExeFullPath(listView1.Items[e.Index]);
+            Predicate<GameListItem> samePath = g => string.Equals(g.GameEXEPath, path, StringComparison.OrdinalIgnoreCase);
+            gamesToAdd.RemoveAll(samePath);
+            gamesToRemove.RemoveAll(samePath);
+
+            bool loaded = alreadyLoadedGames.Exists(samePath);
+            if (e.NewValue == CheckState.Checked && !loaded)
+            {
+                gamesToAdd.Add(new GameListItem { GameEXEPath = path });
+            }
+            else if (e.NewValue != CheckState.Checked && loaded)
+            {
+                gamesToRemove.Add(new GameListItem { GameEXEPath = path });
+            }
+        }
+
+        private void AddGamesButton_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                AddGames(gamesToAdd);
+                RemoveGames(gamesToRemove);
+            }
+            catch (Exception exc)
+            {
+                MessageBox.Show(this, exc.Message, "Oops");
+            }
+            CloseAddGames_Click(sender, e);
+        }
+
+        // Closes the list of found games and shows the saved games again.
+        private void CloseAddGames_Click(object sender, EventArgs e)
+        {
+            listView1.Visible = false;
+            SearchGames.Visible = false;
+            AddGamesLabel.Visible = false;
+            AddGamesButton.Visible = false;
+            CloseAddGames.Visible = false;
+            RemoveGamesButtons();
+            InitWorker4();
+        }
+
+        private void LoadGamesButton_Click(object sender, EventArgs e)
+        {
+            // Clearing gameFinder is what lets DoWork2 scan again.
+            gameFinder = null;
+            LoadGamesButton.Visible = false;
+            InitWorker2();
+        }
+
+        // The '+' button: adds one game picked by hand.
+        private void bunifuImageButton4_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                using (OpenFileDialog openFileDialog = new OpenFileDialog())
+                {
+                    openFileDialog.Filter = "Game (*.exe)|*.exe";
+                    openFileDialog.Multiselect = false;
+                    if (openFileDialog.ShowDialog(this) != DialogResult.OK || string.IsNullOrEmpty(openFileDialog.FileName))
+                    {
+                        return;
+                    }
+                    AddGames(new List<GameListItem> { new GameListItem { GameEXEPath = openFileDialog.FileName } });
+                }
+                RemoveGamesButtons();
+                InitWorker4();
+            }
+            catch (Exception exc)
+            {
+                MessageBox.Show(this, exc.Message, "Oops");
+            }
+        }
+
+        private void NextGames_Click(object sender, EventArgs e)
+        {
+            // The page on screen becomes the last of the pages before.
+            prevSetOfGames.AddRange(currentSetOfGames);
+            currentSetOfGames.Clear();
+            RemoveGamesButtons();
+            ShowTheseGames(nextSetOfGames.ToList(), next: true);
+            ShowPrevGames();
+        }
+
+        private void PreviousGames_Click(object sender, EventArgs e)
+        {
+            // The page on screen goes back in front of the following pages, and the last full
+            // page of the pages before is shown.
+            nextSetOfGames.InsertRange(0, currentSetOfGames);
+            currentSetOfGames.Clear();
+            RemoveGamesButtons();
+            int pageSize = Math.Max(1, Screen.PrimaryScreen.Bounds.Width / resolution.Item1) * Math.Max(1, Screen.PrimaryScreen.Bounds.Height / resolution.Item2 - 1);
+            ShowTheseGames(prevSetOfGames.Skip(Math.Max(0, prevSetOfGames.Count - pageSize)).ToList(), previous: true);
+            ShowNextGames();
+            if (!prevSetOfGames.Any())
+            {
+                HidePrevGames();
+            }
+            else
+            {
+                ShowPrevGames();
+            }
+        }
+
+        // Any click dismisses the notice.
+        private void Form1_Click(object sender, EventArgs e)
+        {
+            Notifications.Visible = false;
         }
 
         private void ApplySearchFilter(string text)
@@ -987,6 +1149,104 @@ namespace PcGameConsole
         private void SetCursorPosition(Point point)
         {
             Cursor.Position = point;
+        }
+
+        /// <summary>
+        /// The gamepad mouse. While the window stays minimized, the left stick moves the cursor,
+        /// the right stick scrolls and the click buttons press the mouse buttons, unless a game
+        /// has the pad. It ends when the window is restored or the pad is lost.
+        /// </summary>
+        private void ConsoleLoop2()
+        {
+            const int deadZone = 20;
+            bool leftDown = false;
+            bool rightDown = false;
+            bool minimized = false;
+
+            try
+            {
+                while (stick != null)
+                {
+                    // Some window managers minimize a moment after they are asked to, so the loop
+                    // ends on the change back from minimized.
+                    if ((FormWindowState)Invoke((Func<FormWindowState>)(() => WindowState)) == FormWindowState.Minimized)
+                    {
+                        minimized = true;
+                    }
+                    else if (minimized)
+                    {
+                        break;
+                    }
+
+                    if (stick.Acquire().IsFailure || stick.Poll().IsFailure || Result.Last.IsFailure)
+                    {
+                        break;
+                    }
+
+                    JoystickState state = stick.GetCurrentState();
+                    bool[] buttons = state.GetButtons();
+
+                    if (!gameInProgress)
+                    {
+                        // The cursor moves along the axis of the left stick that is pushed most.
+                        if (Math.Abs(state.X) > deadZone && Math.Abs(state.X) >= Math.Abs(state.Y))
+                        {
+                            LinearSmoothMove(new Point(Math.Sign(state.X) * GetSpeed(), 0));
+                        }
+                        else if (Math.Abs(state.Y) > deadZone)
+                        {
+                            LinearSmoothMove(new Point(0, Math.Sign(state.Y) * GetSpeed()));
+                        }
+
+                        int scrollX = psStick ? state.Z : state.RotationX;
+                        int scrollY = psStick ? state.RotationZ : state.RotationY;
+                        try
+                        {
+                            // Pushing the stick up (negative Y) turns the wheel up.
+                            if (Math.Abs(scrollY) > deadZone)
+                            {
+                                RotationMoveY(-scrollY);
+                            }
+                            if (Math.Abs(scrollX) > deadZone)
+                            {
+                                RotationMoveX(scrollX);
+                            }
+                            if (buttons[leftClickButton] != leftDown)
+                            {
+                                leftDown = buttons[leftClickButton];
+                                mouse_event(leftDown ? MOUSEEVENTF_LEFTDOWN : MOUSEEVENTF_LEFTUP, 0, 0, 0, 0);
+                            }
+                            if (buttons[rightClickButton] != rightDown)
+                            {
+                                rightDown = buttons[rightClickButton];
+                                mouse_event(rightDown ? MOUSEEVENTF_RIGHTDOWN : MOUSEEVENTF_RIGHTUP, 0, 0, 0, 0);
+                            }
+                        }
+                        catch
+                        {
+                            // mouse_event is missing off Windows; the cursor still moves.
+                        }
+                    }
+
+                    Task.Delay(15).Wait();
+                }
+            }
+            catch
+            {
+                // A lost pad or a closed window ends the gamepad mouse.
+            }
+        }
+
+        // Returns the display to the mode saved in the registry, after a game changed it.
+        private void RestoreMonitorSettings()
+        {
+            try
+            {
+                ChangeDisplaySettings(IntPtr.Zero, 0);
+            }
+            catch
+            {
+            }
         }
 
         private void bunifuImageButton7_Click(object sender, EventArgs e)

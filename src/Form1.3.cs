@@ -13,12 +13,10 @@ using System.ServiceProcess;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using InputSimulatorEx;
 using Microsoft.Win32;
 using PcGameConsole.Properties;
 using Bunifu.Framework.UI;
 using SlimDX.DirectInput;
-using SlimDX.XInput;
 using System.Data.SqlClient;
 using static System.Net.Mime.MediaTypeNames;
 using Environment = System.Environment;
@@ -28,7 +26,6 @@ using Image = System.Drawing.Image;
 using Label = System.Windows.Forms.Label;
 using Point = System.Drawing.Point;
 using ComboBox = System.Windows.Forms.ComboBox;
-using InputSimulatorEx.Native;
 using System.Diagnostics.Eventing.Reader;
 
 namespace PcGameConsole
@@ -68,7 +65,7 @@ namespace PcGameConsole
                     // Connecting a UDP socket sends no packet. It only makes the OS pick a route,
                     // which fills in LocalEndPoint with the address of the adapter that would be
                     // used.
-                    socket.Connect("8.8.8.8", 65530);
+                    socket.Connect(Settings.Default.IPProbeAddress, 65530);
                     IPEndPoint endPoint = socket.LocalEndPoint as IPEndPoint;
                     IP = endPoint.Address.ToString();
                 }
@@ -173,6 +170,113 @@ namespace PcGameConsole
             WriteSettings();
         }
      
+        /// <summary>
+        /// Reads Settings.config (key=value lines): game mode, the VGamepad password and the
+        /// body-move bindings. With no saved bindings the defaults are written.
+        /// </summary>
+        private void ReadSettings()
+        {
+            string settingsFile = GetUserSpecificFolder() + @"\Settings.config";
+            Dictionary<string, string> settings = new Dictionary<string, string>();
+            if (File.Exists(settingsFile))
+            {
+                foreach (string line in File.ReadAllLines(settingsFile))
+                {
+                    int equals = line.IndexOf('=');
+                    if (equals > 0)
+                    {
+                        settings[line.Substring(0, equals)] = line.Substring(equals + 1);
+                    }
+                }
+            }
+
+            settings.TryGetValue("gameModeOn", out string gameMode);
+            settings.TryGetValue("vGamepadPassword", out vGamepadPassword);
+            settings.TryGetValue("bodyTrackerSettings", out bodyTrackerSettings);
+            gameModeOn = gameMode == bool.TrueString;
+            _needsPasswordPrompt = string.IsNullOrEmpty(vGamepadPassword);
+            if (string.IsNullOrEmpty(bodyTrackerSettings))
+            {
+                WriteBodyTrackerDefaultSettings();
+            }
+
+            VGamepadPassword.Text = vGamepadPassword;
+            checkBox1.Checked = gameModeOn;
+        }
+
+        private void WriteSettings()
+        {
+            File.WriteAllLines(GetUserSpecificFolder() + @"\Settings.config", new[]
+            {
+                "gameModeOn=" + gameModeOn,
+                "vGamepadPassword=" + vGamepadPassword,
+                "bodyTrackerSettings=" + bodyTrackerSettings
+            });
+        }
+
+        private void VGamepadPassword_TextChanged(object sender, EventArgs e)
+        {
+            vGamepadPassword = VGamepadPassword.Text;
+            WriteSettings();
+        }
+
+        private void SettingsButton_Click(object sender, EventArgs e)
+        {
+            ShowSettings();
+        }
+
+        private void CloseSettings_Click(object sender, EventArgs e)
+        {
+            HideSettings();
+            InitWorker4();
+        }
+
+        /// <summary>
+        /// The settings screen takes the place of the game buttons; closing it shows them again.
+        /// </summary>
+        private void ShowSettings()
+        {
+            RemoveGamesButtons();
+            SettingsPanel.BringToFront();
+            SettingsPanel.Visible = true;
+        }
+
+        private void HideSettings()
+        {
+            SettingsPanel.Visible = false;
+        }
+
+        /// <summary>
+        /// Fills the body-move combo boxes with the pad buttons and selects each move's current
+        /// binding from bodyTrackerSettings.
+        /// </summary>
+        private void PopulateBodyComboBoxes()
+        {
+            string[] keys = { "UP", "DOWN", "LEFT", "RIGHT", "A", "B", "X", "Y", "LB", "RB", "LT", "RT", "START", "SELECT" };
+            // The move of each combo box, as SelectedValueChanged maps them; comboBox11 has none.
+            string[] moves = { "left_handUp", "right_handUp", "both_handUp", "left_handUpUp", "right_handUpUp", "both_handUpUp", "left_handForward", "right_handForward", "left_footLeft", "right_footRight", null, "sit", "right_footUp", "left_footUp" };
+            ComboBox[] comboBoxes = { comboBox1, comboBox2, comboBox3, comboBox4, comboBox5, comboBox6, comboBox7, comboBox8, comboBox9, comboBox10, comboBox11, comboBox12, comboBox13, comboBox14 };
+
+            for (int i = 0; i < comboBoxes.Length; i++)
+            {
+                // The items are added once, so that reopening the panel keeps the selections.
+                if (comboBoxes[i].Items.Count == 0)
+                {
+                    comboBoxes[i].Items.AddRange(keys);
+                }
+                if (moves[i] == null)
+                {
+                    continue;
+                }
+                string binding = new Regex(moves[i] + @"\?([^&]*)").Match(bodyTrackerSettings).Groups[1].Value;
+                string key = keys.FirstOrDefault(k => GetRightKeyName(k) == binding);
+                if (key != null)
+                {
+                    comboBoxes[i].SelectedItem = key;
+                }
+            }
+        }
+
         private void bunifuImageButton6_Click(object sender, EventArgs e)
         {
             ShowBodySettings();
@@ -381,10 +485,10 @@ namespace PcGameConsole
                 try
                 {
                     ShowLoadingBar();
-                    ShutDownVGamepadManager();
+                    StopWatchService();
                     // Waits for the old service to shut down before starting it again.
                     Task.Delay(2000).Wait();
-                    StartVGamepadManager();
+                    StartWatchService();
                     HideLoadingBar();
 
                 }

@@ -22,6 +22,19 @@ namespace PcGameConsole
 {
     public partial class Form1 : Form
     {
+        public Form1()
+        {
+            InitializeComponent();
+            // The form fills the primary screen.
+            Bounds = Screen.PrimaryScreen.Bounds;
+            Directory.CreateDirectory(GetUserSpecificFolder());
+            CheckForButtonImageUpdates();
+            ReadSettings();
+            SetLabel2Text(GetLocalIPAddress());
+            Shown += Form1_Shown;
+            FormClosed += Form1_FormClosed;
+        }
+
         // Kicks in the deferred startup (joystick, game list, update checks, ...) once the
         // window is visible.
         private void Form1_Shown(object sender, EventArgs e)
@@ -1211,6 +1224,84 @@ namespace PcGameConsole
                     // during a game cannot leave them stopped.
                     RestoreOptionalServicesAfterGameMode();
                 }
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Rewrites the game's line of GamesList.config as path,lastPlayed,timePlayed; the other
+        /// lines stay as they are.
+        /// </summary>
+        private void WriteGameStats(GameListItem game)
+        {
+            if (game == null)
+            {
+                return;
+            }
+
+            lock (logFile)
+            {
+                string configFile = GetUserSpecificFolder() + @"\GamesList.config";
+                if (!File.Exists(configFile))
+                {
+                    return;
+                }
+                string[] lines = File.ReadAllLines(configFile);
+                for (int i = 0; i < lines.Length; i++)
+                {
+                    if (string.Equals(lines[i].Split(',')[0], game.GameEXEPath, StringComparison.OrdinalIgnoreCase))
+                    {
+                        lines[i] = game.GameEXEPath + "," + game.LastTimePlayed.ToString("o") + "," + game.TimePlayed.ToString();
+                    }
+                }
+                File.WriteAllLines(configFile, lines);
+            }
+        }
+
+        // While a game runs the pad belongs to the game: no gamepad mouse and no window toggle.
+        private void DisableMouse()
+        {
+            gameInProgress = true;
+        }
+
+        private void EnableMouse()
+        {
+            gameInProgress = false;
+        }
+
+        /// <summary>
+        /// Starts or stops a recording with the Windows game bar's shortcut, Win+Alt+R.
+        /// </summary>
+        private void StartStopRecording()
+        {
+            recording = !recording;
+            try
+            {
+                keybd_event(VK_LWIN, 0, 0, 0);
+                keybd_event(VK_MENU, 0, 0, 0);
+                keybd_event(VK_R, 0, 0, 0);
+                keybd_event(VK_R, 0, KEYEVENTF_KEYUP, 0);
+                keybd_event(VK_MENU, 0, KEYEVENTF_KEYUP, 0);
+                keybd_event(VK_LWIN, 0, KEYEVENTF_KEYUP, 0);
+            }
+            catch
+            {
+            }
+        }
+
+        private void ShowMessageToUser(string message, string title)
+        {
+            RunOnUiThread(() => MessageBox.Show(this, message, title));
+        }
+
+        // Keeps the system and the display awake while the console runs.
+        private void PreventSleep()
+        {
+            try
+            {
+                SetThreadExecutionState(EXECUTION_STATE.ES_CONTINUOUS | EXECUTION_STATE.ES_SYSTEM_REQUIRED | EXECUTION_STATE.ES_DISPLAY_REQUIRED);
             }
             catch
             {
