@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -24,6 +25,7 @@ namespace PcGameConsole.Tests
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
         private static Thread uiThread;
         private static Control host;
+        private bool startupPending;
 
         public App(bool show = true)
         {
@@ -37,11 +39,13 @@ namespace PcGameConsole.Tests
             }
             typeof(Form1).GetField("nextGamesComplete", Members).SetValue(null, false);
             typeof(Form1).GetField("stick", Members).SetValue(null, null);
+            startupPending = show;
             Form = Run(() =>
             {
                 Form1 form = new Form1();
                 if (show)
                 {
+                    Cursor.Position = new Point(300, 300);
                     form.Show();
                 }
                 return form;
@@ -49,6 +53,20 @@ namespace PcGameConsole.Tests
         }
 
         public Form1 Form { get; }
+
+        /// <summary>
+        /// A moment after the window shows, the startup moves the cursor 20 pixels left, then 20
+        /// down (user32, which would park it first, is missing here). Waiting for that keeps the
+        /// move out of the test and out of the tests after it.
+        /// </summary>
+        public void WaitForStartup()
+        {
+            if (startupPending)
+            {
+                Until(() => Run(() => Cursor.Position) == new Point(280, 320), "the startup moves the cursor");
+                startupPending = false;
+            }
+        }
 
         /// <summary>
         /// Empties the data folder and writes the games list. A saved password and Intro.config
@@ -129,6 +147,7 @@ namespace PcGameConsole.Tests
 
         public void Dispose()
         {
+            WaitForStartup();
             Run(() =>
             {
                 Form.Close();

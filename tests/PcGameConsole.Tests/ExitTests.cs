@@ -20,6 +20,7 @@ namespace PcGameConsole.Tests
             }
 
             App app = new App();
+            app.WaitForStartup();
             app.Set("myMusicPath", music);
             app.Call("bunifuImageButton7_Click", null, EventArgs.Empty);
 

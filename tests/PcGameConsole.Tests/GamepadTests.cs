@@ -30,12 +30,10 @@ namespace PcGameConsole.Tests
         private static App StartWithPad()
         {
             App.PrepareDataFolder();
-            App.Run(() => Cursor.Position = new Point(300, 300));
             App app = new App();
             Timer timer = app.Get<Timer>("joystickTimer");
             App.Until(() => App.Run(() => timer.Enabled), "the pad is found");
-            // A moment after it shows, the startup moves the cursor 20 pixels left, then 20 down.
-            App.Until(() => App.Run(() => Cursor.Position) == new Point(280, 320), "the startup moves the cursor");
+            app.WaitForStartup();
             return app;
         }
 
