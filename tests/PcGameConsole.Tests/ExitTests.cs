@@ -26,6 +26,7 @@ namespace PcGameConsole.Tests
 
             Assert.Equal(new[] { "Mine.wpl", "PCGameConsolePlaylist.m3u" }, Directory.GetFiles(playlists).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
             App.Until(() => app.Form.IsDisposed, "the window closes");
+            Directory.Delete(music, true);
         }
     }
 }

@@ -29,6 +29,7 @@ namespace PcGameConsole.Tests
                 App.Until(() => app.GameButtons().Any(b => (string)b.Tag == game), "the added game shows");
                 Assert.False(App.Run(() => list.Visible));
             }
+            File.Delete(game);
         }
 
         [Fact]
@@ -151,6 +152,7 @@ namespace PcGameConsole.Tests
             System.Diagnostics.Process.Start("ln", "-s " + Path.Combine(root, "real") + " " + Path.Combine(root, "link")).WaitForExit();
 
             List<FileInfo> found = new GameFinder().GetExeFiles().Where(f => f.FullName.StartsWith(root)).ToList();
+            Directory.Delete(root, true);
 
             Assert.Equal(new[] { Path.Combine(root, "real", "Found.exe") }, found.Select(f => f.FullName));
         }

@@ -41,6 +41,7 @@ namespace PcGameConsole.Tests
                 Assert.True(TimeSpan.Parse(second[2]) >= TimeSpan.Parse(first[2]) + TimeSpan.FromSeconds(1));
                 Assert.True(Convert.ToDateTime(second[1]) > Convert.ToDateTime(first[1]));
             }
+            File.Delete(game);
         }
     }
 }
