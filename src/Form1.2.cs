@@ -6,6 +6,7 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.ServiceProcess;
 using BunifuAnimatorNS;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.StartPanel;
@@ -216,60 +217,72 @@ namespace PcGameConsole
 
         /// <summary>
         /// Blocks the calling thread until the game exits, polling the pad every 500 ms for
-        /// hotkeys. Any failure to acquire or poll the pad ends the loop early, and hotkeys stop
-        /// working until the next game.
+        /// hotkeys. Any failure to acquire or poll the pad, or a lost pad, ends the polling early,
+        /// and hotkeys stop working until the next game.
         /// </summary>
         private void GameIsRunningMode(Process gameProcess)
         {
-            while (!gameProcess.HasExited)
+            bool comboHeld = false;
+            try
             {
-                if (stick != null)
+                while (!gameProcess.HasExited)
                 {
-                    JoystickState state = new();
-
-                    // Acquire the joystick
-                    if (stick.Acquire().IsFailure)
+                    if (stick != null)
                     {
-                        break;
-                    }
+                        JoystickState state = new();
 
-                    // Poll events from joystick
-                    if (stick.Poll().IsFailure)
-                    {
-                        break;
-                    }
-
-                    // Get the state of the joystick
-                    if (Result.Last.IsFailure)
-                    {
-                        break;
-                    }
-
-                    state = stick.GetCurrentState();
-
-                    bool[] buttons = state.GetButtons();
-
-                    // Pressing record and select together toggles recording on a worker thread so
-                    // the poll loop keeps running. While both buttons stay held, each 500 ms poll
-                    // fires the toggle again.
-                    if (buttons[recordButton] && buttons[selectButton])
-                    {
-                        Task.Run(() =>
+                        // Acquire the joystick
+                        if (stick.Acquire().IsFailure)
                         {
-                            StartStopRecording();
-                        });
+                            break;
+                        }
+
+                        // Poll events from joystick
+                        if (stick.Poll().IsFailure)
+                        {
+                            break;
+                        }
+
+                        // Get the state of the joystick
+                        if (Result.Last.IsFailure)
+                        {
+                            break;
+                        }
+
+                        state = stick.GetCurrentState();
+
+                        bool[] buttons = state.GetButtons();
+
+                        // Pressing record and select together toggles recording on a worker thread so
+                        // the poll loop keeps running. While both buttons stay held, it is toggled
+                        // only once.
+                        if (buttons[recordButton] && buttons[selectButton] && !comboHeld)
+                        {
+                            Task.Run(() =>
+                            {
+                                StartStopRecording();
+                            });
+                        }
+                        comboHeld = buttons[recordButton] && buttons[selectButton];
+
+                        // Pressing select and unlock together hands control back to the mouse while
+                        // the game is running.
+                        if (buttons[selectButton] && buttons[unlockButton])
+                        {
+                            EnableMouse();
+                        }
                     }
 
-                    // Pressing select and unlock together hands control back to the mouse while
-                    // the game is running.
-                    if (buttons[selectButton] && buttons[unlockButton])
-                    {
-                        EnableMouse();
-                    }
+                    Task.Delay(500).Wait();
                 }
-
-                Task.Delay(500).Wait();
             }
+            catch (DirectInputException)
+            {
+                // A lost pad ends the polling like a failed one.
+            }
+
+            // The game is waited for even when the polling ended early.
+            gameProcess.WaitForExit();
         }
 
         private void RemoveGame(string gamePath)
@@ -876,10 +889,19 @@ namespace PcGameConsole
                                 state1.Z != 0 ||
                                 state1.GetButtons().ToList().Any(b => b))
                             {
-                                // Controller input detected, set it as the active one
+                                // Controller input detected, set it as the active one. Only the
+                                // first pad to claim stick sets the mapping.
+                                if (Interlocked.CompareExchange(ref stick, j, null) != null)
+                                {
+                                    break;
+                                }
                                 psStick = false;
-                                // The default mapping is click on button 0 and right-click on
-                                // button 1, which the product checks below may override.
+                                // The default mapping is select on button 9, record on 8, unlock
+                                // on 5, click on button 0 and right-click on button 1, which the
+                                // product checks below may override.
+                                selectButton = 9;
+                                recordButton = 8;
+                                unlockButton = 5;
                                 leftClickButton = 0;
                                 rightClickButton = 1;
                                 stick = j;

@@ -64,10 +64,17 @@ namespace PcGameConsole
 
                     // Connecting a UDP socket sends no packet. It only makes the OS pick a route,
                     // which fills in LocalEndPoint with the address of the adapter that would be
-                    // used.
-                    socket.Connect(Settings.Default.IPProbeAddress, 65530);
-                    IPEndPoint endPoint = socket.LocalEndPoint as IPEndPoint;
-                    IP = endPoint.Address.ToString();
+                    // used. Without a route the host addresses below are used.
+                    try
+                    {
+                        socket.Connect(Settings.Default.IPProbeAddress, 65530);
+                        IPEndPoint endPoint = socket.LocalEndPoint as IPEndPoint;
+                        IP = endPoint.Address.ToString();
+                    }
+                    catch (SocketException)
+                    {
+                        IP = null;
+                    }
                 }
 
                 if (!string.IsNullOrEmpty(IP))

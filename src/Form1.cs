@@ -884,9 +884,9 @@ namespace PcGameConsole
                 gameButton.MouseClick += new MouseEventHandler(GameButtonHandler);
                 gameButton.Cursor = myCursor;
 
-                // TimePlayed.MinValue means never played and shows 00:00. Hours drop whole days,
-                // so 25 hours show as 01.
-                toolTip5.SetToolTip(gameButton, $"{(gl.TimePlayed != TimeSpan.MinValue ? $"{gl.TimePlayed.Hours.ToString("00")}:{gl.TimePlayed.Minutes.ToString("00")}" : "00:00")} Time Played/Left click to launch/Right click to change image/Middle click to remove");
+                // TimePlayed.MinValue means never played and shows 00:00. The hours count whole
+                // days too, so 25 hours show as 25.
+                toolTip5.SetToolTip(gameButton, $"{(gl.TimePlayed != TimeSpan.MinValue ? $"{((int)gl.TimePlayed.TotalHours).ToString("00")}:{gl.TimePlayed.Minutes.ToString("00")}" : "00:00")} Time Played/Left click to launch/Right click to change image/Middle click to remove");
 
                 toolTip5.InitialDelay = 1500;
                 AddControl(bunifuTransition, gameButton);
@@ -1063,7 +1063,14 @@ namespace PcGameConsole
                 gameProcess = Process.Start(procStartInfo);
                 Minimize();
                 GameModeOn(true);
-                SetForegroundWindow(gameProcess.MainWindowHandle);
+                try
+                {
+                    SetForegroundWindow(gameProcess.MainWindowHandle);
+                }
+                catch (InvalidOperationException)
+                {
+                    // A launcher that has already exited has no window to bring forward.
+                }
                 ShowLoadingBar();
                 DisableMouse();
 
@@ -1076,7 +1083,9 @@ namespace PcGameConsole
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
 
-                string gameName = gameProcess.ProcessName;
+                // The name comes from the path, since a launcher may already have exited and
+                // an exited process has no name to read.
+                string gameName = Path.GetFileNameWithoutExtension(gamePath);
                 GameIsRunningMode(gameProcess);
 
                 // When the started process has already ended, it may only have been a launcher, so
