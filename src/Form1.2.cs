@@ -904,7 +904,6 @@ namespace PcGameConsole
                                 unlockButton = 5;
                                 leftClickButton = 0;
                                 rightClickButton = 1;
-                                stick = j;
 
 
                                 // Button indices are remapped for two specific products identified
