@@ -31,7 +31,7 @@ namespace PcGameConsole
             this.components = new System.ComponentModel.Container();
             this.pictureBox3 = new System.Windows.Forms.PictureBox();
             this.VersionContainer = new System.Windows.Forms.Label();
-            this.label6 = new System.Windows.Forms.Label();
+            this.IPLabel = new System.Windows.Forms.Label();
             this.Notifications = new System.Windows.Forms.Label();
             this.LoadingBar = new System.Windows.Forms.Label();
             this.LoadingGame = new System.Windows.Forms.Label();
@@ -113,14 +113,14 @@ namespace PcGameConsole
             this.VersionContainer.Name = "VersionContainer";
             this.VersionContainer.Text = "PCGameConsole V1.0";
             // 
-            // label6
+            // IPLabel
             // 
-            this.label6.AutoSize = true;
-            this.label6.BackColor = System.Drawing.Color.Transparent;
-            this.label6.ForeColor = System.Drawing.Color.White;
-            this.label6.Location = new System.Drawing.Point(220, 15);
-            this.label6.Name = "label6";
-            this.label6.Text = "IP";
+            this.IPLabel.AutoSize = true;
+            this.IPLabel.BackColor = System.Drawing.Color.Transparent;
+            this.IPLabel.ForeColor = System.Drawing.Color.White;
+            this.IPLabel.Location = new System.Drawing.Point(220, 15);
+            this.IPLabel.Name = "IPLabel";
+            this.IPLabel.Text = "IP";
             // 
             // Notifications
             // 
@@ -726,7 +726,7 @@ namespace PcGameConsole
             this.Controls.Add(this.SettingsButton);
             this.Controls.Add(this.CursorSize);
             this.Controls.Add(this.bunifuImageButton7);
-            this.Controls.Add(this.label6);
+            this.Controls.Add(this.IPLabel);
             this.Controls.Add(this.VersionContainer);
             this.Controls.Add(this.pictureBox3);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
@@ -748,7 +748,7 @@ namespace PcGameConsole
 
         private System.Windows.Forms.PictureBox pictureBox3;
         private System.Windows.Forms.Label VersionContainer;
-        private System.Windows.Forms.Label label6;
+        private System.Windows.Forms.Label IPLabel;
         private System.Windows.Forms.Label Notifications;
         private System.Windows.Forms.Label LoadingBar;
         private System.Windows.Forms.Label LoadingGame;

@@ -309,9 +309,9 @@ namespace PcGameConsole
         /// </summary>
         private void RemoveGames(List<GameListItem> games)
         {
-            lock (logFile)
+            lock (gamesListLock)
             {
-                string configFile = GetUserSpecificFolder() + @"\GamesList.config";
+                string configFile = GetDataFolder() + @"\GamesList.config";
                 if (!File.Exists(configFile))
                 {
                     return;
@@ -326,13 +326,13 @@ namespace PcGameConsole
         /// </summary>
         private void AddGames(List<GameListItem> games)
         {
-            lock (logFile)
+            lock (gamesListLock)
             {
                 HashSet<string> saved = new HashSet<string>(ReadLoadedGames().Select(g => g.GameEXEPath), StringComparer.OrdinalIgnoreCase);
                 List<string> lines = games.Select(g => g.GameEXEPath).Where(saved.Add).ToList();
                 if (lines.Any())
                 {
-                    File.AppendAllLines(GetUserSpecificFolder() + @"\GamesList.config", lines);
+                    File.AppendAllLines(GetDataFolder() + @"\GamesList.config", lines);
                 }
             }
         }
@@ -342,7 +342,7 @@ namespace PcGameConsole
         {
             try
             {
-                File.WriteAllBytes(GetUserSpecificFolder() + @"\" + gameName + ".png", image);
+                File.WriteAllBytes(GetDataFolder() + @"\" + gameName + ".png", image);
                 return true;
             }
             catch
@@ -441,7 +441,7 @@ namespace PcGameConsole
 
         private bool GamesLoaded()
         {
-            var path = GetUserSpecificFolder() + @"\GamesList.config";
+            var path = GetDataFolder() + @"\GamesList.config";
             return File.Exists(path);
         }
 
@@ -766,12 +766,12 @@ namespace PcGameConsole
 
             if (GamesLoaded())
             {
-                // The lock on logFile makes reads of the config file wait for other code that
+                // The lock on gamesListLock makes reads of the config file wait for other code that
                 // locks the same object.
-                lock (logFile)
+                lock (gamesListLock)
                 {
 
-                    var configPath = GetUserSpecificFolder();
+                    var configPath = GetDataFolder();
                     if (Directory.Exists(configPath))
                     {
                         var configFile = configPath + @"\GamesList.config";

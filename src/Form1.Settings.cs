@@ -38,15 +38,15 @@ namespace PcGameConsole
         /// Updates the IP label. When it is called from a worker thread, it marshals the update
         /// onto the UI thread.
         /// </summary>
-        private void SetLabel2Text(string text)
+        private void SetIPLabelText(string text)
         {
-            if (label6.InvokeRequired)
+            if (IPLabel.InvokeRequired)
             {
-                label6.Invoke(new MethodInvoker(() => label6.Text = "IP " + text));
+                IPLabel.Invoke(new MethodInvoker(() => IPLabel.Text = "IP " + text));
             }
             else
             {
-                label6.Text = "IP " + text;
+                IPLabel.Text = "IP " + text;
             }
         }
         /// <summary>
@@ -183,7 +183,7 @@ namespace PcGameConsole
         /// </summary>
         private void ReadSettings()
         {
-            string settingsFile = GetUserSpecificFolder() + @"\Settings.config";
+            string settingsFile = GetDataFolder() + @"\Settings.config";
             Dictionary<string, string> settings = new Dictionary<string, string>();
             if (File.Exists(settingsFile))
             {
@@ -213,7 +213,7 @@ namespace PcGameConsole
 
         private void WriteSettings()
         {
-            File.WriteAllLines(GetUserSpecificFolder() + @"\Settings.config", new[]
+            File.WriteAllLines(GetDataFolder() + @"\Settings.config", new[]
             {
                 "gameModeOn=" + gameModeOn,
                 "vGamepadPassword=" + vGamepadPassword,

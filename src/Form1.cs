@@ -27,10 +27,10 @@ namespace PcGameConsole
             InitializeComponent();
             // The form fills the primary screen.
             Bounds = Screen.PrimaryScreen.Bounds;
-            Directory.CreateDirectory(GetUserSpecificFolder());
+            Directory.CreateDirectory(GetDataFolder());
             CheckForButtonImageUpdates();
             ReadSettings();
-            SetLabel2Text(GetLocalIPAddress());
+            SetIPLabelText(GetLocalIPAddress());
             Shown += Form1_Shown;
             FormClosed += Form1_FormClosed;
         }
@@ -394,8 +394,8 @@ namespace PcGameConsole
         {
             try
             {
-                string userSpecificFolder = GetUserSpecificFolder();
-                foreach (string file in Directory.GetFiles(userSpecificFolder, "*.png"))
+                string dataFolder = GetDataFolder();
+                foreach (string file in Directory.GetFiles(dataFolder, "*.png"))
                 {
 
                     // A "_New.png" file replaces the PNG of the same name without the suffix; the
@@ -547,7 +547,7 @@ namespace PcGameConsole
 
         private bool IntroAlertIssued()
         {
-            string introConfigPath = GetUserSpecificFolder() + @"\Intro.config";
+            string introConfigPath = GetDataFolder() + @"\Intro.config";
             bool returnValue = File.Exists(introConfigPath);
 
             if (!returnValue)
@@ -562,7 +562,7 @@ namespace PcGameConsole
 
         private void IncreaseAppUsage()
         {
-            string introConfigPath = GetUserSpecificFolder() + @"\Intro.config";
+            string introConfigPath = GetDataFolder() + @"\Intro.config";
             bool ItExists = File.Exists(introConfigPath);
 
             if (ItExists)
@@ -755,7 +755,7 @@ namespace PcGameConsole
         {
             try
             {
-                string path = GetUserSpecificFolder() + @"\" + gameName + ".png";
+                string path = GetDataFolder() + @"\" + gameName + ".png";
                 if (!File.Exists(path))
                 {
                     return null;
@@ -870,7 +870,7 @@ namespace PcGameConsole
                         // When there are no preloaded bytes, the cover is loaded from disk, and a
                         // missing or unreadable file ends up with the no-image picture in the
                         // catch below.
-                        gameButton.Image = LoadCoverImageUnlocked(GetUserSpecificFolder() + @"\" + gameName + ".png");
+                        gameButton.Image = LoadCoverImageUnlocked(GetDataFolder() + @"\" + gameName + ".png");
                     }
                 }
                 catch
@@ -920,7 +920,7 @@ namespace PcGameConsole
             }
         }
 
-        private string GetUserSpecificFolder()
+        private string GetDataFolder()
         {
             string commonPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData, Environment.SpecialFolderOption.Create);
             return commonPath + @"\PCGameConsole";
@@ -982,9 +982,9 @@ namespace PcGameConsole
         {
             try
             {
-                string userSpecificFolder = GetUserSpecificFolder();
+                string dataFolder = GetDataFolder();
                 string gameName = Path.GetFileNameWithoutExtension(gamePath);
-                string coverPath = Path.Combine(userSpecificFolder, gameName + ".png");
+                string coverPath = Path.Combine(dataFolder, gameName + ".png");
 
                 using (OpenFileDialog openFileDialog = new OpenFileDialog())
                 {
@@ -1250,9 +1250,9 @@ namespace PcGameConsole
                 return;
             }
 
-            lock (logFile)
+            lock (gamesListLock)
             {
-                string configFile = GetUserSpecificFolder() + @"\GamesList.config";
+                string configFile = GetDataFolder() + @"\GamesList.config";
                 if (!File.Exists(configFile))
                 {
                     return;

@@ -14,7 +14,7 @@ namespace PcGameConsole.Tests
             using (App app = new App())
             {
                 App.Until(() => app.GameButtons().Length == 2, "both saved games show");
-                Assert.Equal("IP 127.0.0.1", App.Run(() => app.Get<Label>("label6").Text));
+                Assert.Equal("IP 127.0.0.1", App.Run(() => app.Get<Label>("IPLabel").Text));
                 // The game played last comes first.
                 Assert.Equal(new[] { "GameButton_Beta", "GameButton_Alpha" }, app.GameButtons().OrderBy(b => b.Left + b.Top * 10000).Select(b => b.Name));
             }
