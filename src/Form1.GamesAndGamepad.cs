@@ -643,15 +643,15 @@ namespace PcGameConsole
             AddGamesButton.Visible = false;
             CloseAddGames.Visible = false;
             RemoveGamesButtons();
-            InitWorker4();
+            InitLoadGamesWorker();
         }
 
         private void LoadGamesButton_Click(object sender, EventArgs e)
         {
-            // Clearing gameFinder is what lets DoWork2 scan again.
+            // Clearing gameFinder is what lets DoScanWork scan again.
             gameFinder = null;
             LoadGamesButton.Visible = false;
-            InitWorker2();
+            InitScanWorker();
         }
 
         // The '+' button: adds one game picked by hand.
@@ -670,7 +670,7 @@ namespace PcGameConsole
                     AddGames(new List<GameListItem> { new GameListItem { GameEXEPath = openFileDialog.FileName } });
                 }
                 RemoveGamesButtons();
-                InitWorker4();
+                InitLoadGamesWorker();
             }
             catch (Exception exc)
             {
@@ -1177,7 +1177,7 @@ namespace PcGameConsole
         /// the right stick scrolls and the click buttons press the mouse buttons, unless a game
         /// has the pad. It ends when the window is restored or the pad is lost.
         /// </summary>
-        private void ConsoleLoop2()
+        private void GamepadMouseLoop()
         {
             const int deadZone = 20;
             bool leftDown = false;

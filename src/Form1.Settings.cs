@@ -137,17 +137,13 @@ namespace PcGameConsole
         
 
         /// <summary>
-        /// Minimizes the window and runs ConsoleLoop2 on a thread-pool thread, so the UI thread is
-        /// not blocked while it runs.
+        /// Minimizes the window and runs GamepadMouseLoop on a thread-pool thread, so the UI thread
+        /// is not blocked while it runs.
         /// </summary>
         private void CursorSize_Click(object sender, EventArgs e)
         {
             WindowState = FormWindowState.Minimized;
-            Task.Run(db);
-            void db()
-            {
-                ConsoleLoop2();
-            }
+            Task.Run(GamepadMouseLoop);
         }
 
         /// <summary>
@@ -235,7 +231,7 @@ namespace PcGameConsole
         private void CloseSettings_Click(object sender, EventArgs e)
         {
             HideSettings();
-            InitWorker4();
+            InitLoadGamesWorker();
         }
 
         /// <summary>
@@ -391,7 +387,7 @@ namespace PcGameConsole
         {
             HideBodySetings();
             RemoveGamesButtons();
-            InitWorker4();
+            InitLoadGamesWorker();
         }
         /// <summary>
         /// Hides every control that ShowBodySettings shows, plus comboBox11 and label21. It then

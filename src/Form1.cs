@@ -69,7 +69,7 @@ namespace PcGameConsole
 
                 // The joystick worker is started before any modal prompt below, so the gamepad
                 // connection is set up while the dialogs wait.
-                InitWorker();
+                InitJoystickWorker();
 
                 // IntroAlertIssued creates Intro.config on its first call, so the intro alert
                 // shows on the first run only and every later run counts usage instead.
@@ -109,7 +109,7 @@ namespace PcGameConsole
                         // The load button is hidden during the scan so that a second scan cannot
                         // be started while the first runs.
                         LoadGamesButton.Visible = false;
-                        InitWorker2();
+                        InitScanWorker();
 
                     }
                     else
@@ -597,7 +597,7 @@ namespace PcGameConsole
             }
         }
 
-        private void InitWorker()
+        private void InitJoystickWorker()
         {
             Notifications.Parent = pictureBox3;
             Notifications.BackColor = Color.Transparent;
@@ -608,17 +608,17 @@ namespace PcGameConsole
             listView1.Parent = pictureBox3;
             listView1.BackColor = Color.White;
 
-            if (_worker != null)
+            if (_joystickWorker != null)
             {
-                _worker.Dispose();
+                _joystickWorker.Dispose();
             }
 
-            _worker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
-            _worker.DoWork += new DoWorkEventHandler(DoWork);
-            _worker.RunWorkerAsync();
+            _joystickWorker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+            _joystickWorker.DoWork += DoJoystickWork;
+            _joystickWorker.RunWorkerAsync();
         }
 
-        private void DoWork(object sender, DoWorkEventArgs e)
+        private void DoJoystickWork(object sender, DoWorkEventArgs e)
         {
             try
             {
@@ -632,19 +632,19 @@ namespace PcGameConsole
             }
         }
 
-        private void InitWorker2()
+        private void InitScanWorker()
         {
-            if (_worker2 != null)
+            if (_scanWorker != null)
             {
-                _worker2.Dispose();
+                _scanWorker.Dispose();
             }
 
-            _worker2 = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
-            _worker2.DoWork += new DoWorkEventHandler(DoWork2);
-            _worker2.RunWorkerAsync();
+            _scanWorker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+            _scanWorker.DoWork += DoScanWork;
+            _scanWorker.RunWorkerAsync();
         }
 
-        private void DoWork2(object sender, DoWorkEventArgs e)
+        private void DoScanWork(object sender, DoWorkEventArgs e)
         {
             // The scan runs only once per gameFinder; clearing gameFinder is what allows a rescan.
             if (gameFinder == null)
@@ -661,19 +661,19 @@ namespace PcGameConsole
             }
         }
 
-        private void InitWorker4()
+        private void InitLoadGamesWorker()
         {
-            if (_worker4 != null)
+            if (_loadGamesWorker != null)
             {
-                _worker4.Dispose();
+                _loadGamesWorker.Dispose();
             }
 
-            _worker4 = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
-            _worker4.DoWork += new DoWorkEventHandler(DoWork4);
-            _worker4.RunWorkerAsync();
+            _loadGamesWorker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+            _loadGamesWorker.DoWork += DoLoadGamesWork;
+            _loadGamesWorker.RunWorkerAsync();
         }
 
-        private void DoWork4(object sender, DoWorkEventArgs e)
+        private void DoLoadGamesWork(object sender, DoWorkEventArgs e)
         {
             // All page lists are emptied before the games are reloaded, so the next and previous
             // pages are rebuilt from the start.
@@ -853,7 +853,7 @@ namespace PcGameConsole
                 gameButton.Location = new Point(currX, currY);
                 try
                 {
-                    // Use the cover bytes read ahead by DoWork4 when there are any,
+                    // Use the cover bytes read ahead by DoLoadGamesWork when there are any,
                     // otherwise load the cover from disk.
                     byte[] coverBytes = null;
                     if (_preloadedCoverBytes != null)
