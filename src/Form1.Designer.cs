@@ -29,20 +29,20 @@ namespace PcGameConsole
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.pictureBox3 = new System.Windows.Forms.PictureBox();
+            this.BackgroundPicture = new System.Windows.Forms.PictureBox();
             this.VersionContainer = new System.Windows.Forms.Label();
             this.IPLabel = new System.Windows.Forms.Label();
             this.Notifications = new System.Windows.Forms.Label();
             this.LoadingBar = new System.Windows.Forms.Label();
             this.LoadingGame = new System.Windows.Forms.Label();
             this.LoadGamesButton = new System.Windows.Forms.Button();
-            this.bunifuImageButton4 = new System.Windows.Forms.Button();
+            this.AddGameManuallyButton = new System.Windows.Forms.Button();
             this.SettingsButton = new System.Windows.Forms.Button();
             this.CursorSize = new System.Windows.Forms.Button();
-            this.bunifuImageButton7 = new System.Windows.Forms.Button();
+            this.ExitButton = new System.Windows.Forms.Button();
             this.NextGames = new System.Windows.Forms.Label();
             this.PreviousGames = new System.Windows.Forms.Label();
-            this.listView1 = new System.Windows.Forms.ListView();
+            this.FoundGamesListView = new System.Windows.Forms.ListView();
             this.SearchGames = new System.Windows.Forms.TextBox();
             this.AddGamesLabel = new System.Windows.Forms.Label();
             this.AddGamesButton = new System.Windows.Forms.Button();
@@ -50,8 +50,8 @@ namespace PcGameConsole
             this.SettingsPanel = new System.Windows.Forms.Panel();
             this.PasswordLabel = new System.Windows.Forms.Label();
             this.VGamepadPassword = new System.Windows.Forms.TextBox();
-            this.checkBox1 = new System.Windows.Forms.CheckBox();
-            this.bunifuImageButton6 = new System.Windows.Forms.Button();
+            this.GameModeCheckBox = new System.Windows.Forms.CheckBox();
+            this.BodySettingsButton = new System.Windows.Forms.Button();
             this.CloseSettings = new System.Windows.Forms.Button();
             this.BodyPanel = new System.Windows.Forms.Panel();
             this.BodyHeader = new System.Windows.Forms.Label();
@@ -87,22 +87,22 @@ namespace PcGameConsole
             this.label19 = new System.Windows.Forms.Label();
             this.label20 = new System.Windows.Forms.Label();
             this.label21 = new System.Windows.Forms.Label();
-            this.toolTip5 = new System.Windows.Forms.ToolTip(this.components);
+            this.GameButtonToolTip = new System.Windows.Forms.ToolTip(this.components);
             this.joystickTimer = new System.Windows.Forms.Timer(this.components);
             this.bunifuTransition = new BunifuAnimatorNS.BunifuTransition();
             this.SettingsPanel.SuspendLayout();
             this.BodyPanel.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox3)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.BackgroundPicture)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.BodyMovesImage)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.BodyMovesImage2)).BeginInit();
             this.SuspendLayout();
             // 
-            // pictureBox3
+            // BackgroundPicture
             // 
-            this.pictureBox3.BackColor = System.Drawing.Color.FromArgb(20, 24, 36);
-            this.pictureBox3.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.pictureBox3.Name = "pictureBox3";
-            this.pictureBox3.TabStop = false;
+            this.BackgroundPicture.BackColor = System.Drawing.Color.FromArgb(20, 24, 36);
+            this.BackgroundPicture.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.BackgroundPicture.Name = "BackgroundPicture";
+            this.BackgroundPicture.TabStop = false;
             // 
             // VersionContainer
             // 
@@ -162,16 +162,16 @@ namespace PcGameConsole
             this.LoadGamesButton.Visible = false;
             this.LoadGamesButton.Click += new System.EventHandler(this.LoadGamesButton_Click);
             // 
-            // bunifuImageButton4
+            // AddGameManuallyButton
             // 
-            this.bunifuImageButton4.Location = new System.Drawing.Point(920, 10);
-            this.bunifuImageButton4.Name = "bunifuImageButton4";
-            this.bunifuImageButton4.Size = new System.Drawing.Size(40, 32);
-            this.bunifuImageButton4.Text = "+";
-            this.bunifuImageButton4.ForeColor = System.Drawing.Color.White;
-            this.bunifuImageButton4.UseVisualStyleBackColor = true;
-            this.bunifuImageButton4.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.bunifuImageButton4.Click += new System.EventHandler(this.bunifuImageButton4_Click);
+            this.AddGameManuallyButton.Location = new System.Drawing.Point(920, 10);
+            this.AddGameManuallyButton.Name = "AddGameManuallyButton";
+            this.AddGameManuallyButton.Size = new System.Drawing.Size(40, 32);
+            this.AddGameManuallyButton.Text = "+";
+            this.AddGameManuallyButton.ForeColor = System.Drawing.Color.White;
+            this.AddGameManuallyButton.UseVisualStyleBackColor = true;
+            this.AddGameManuallyButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.AddGameManuallyButton.Click += new System.EventHandler(this.AddGameManuallyButton_Click);
             // 
             // SettingsButton
             // 
@@ -195,16 +195,16 @@ namespace PcGameConsole
             this.CursorSize.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.CursorSize.Click += new System.EventHandler(this.CursorSize_Click);
             // 
-            // bunifuImageButton7
+            // ExitButton
             // 
-            this.bunifuImageButton7.Location = new System.Drawing.Point(1170, 10);
-            this.bunifuImageButton7.Name = "bunifuImageButton7";
-            this.bunifuImageButton7.Size = new System.Drawing.Size(90, 32);
-            this.bunifuImageButton7.Text = "Exit";
-            this.bunifuImageButton7.ForeColor = System.Drawing.Color.White;
-            this.bunifuImageButton7.UseVisualStyleBackColor = true;
-            this.bunifuImageButton7.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.bunifuImageButton7.Click += new System.EventHandler(this.bunifuImageButton7_Click);
+            this.ExitButton.Location = new System.Drawing.Point(1170, 10);
+            this.ExitButton.Name = "ExitButton";
+            this.ExitButton.Size = new System.Drawing.Size(90, 32);
+            this.ExitButton.Text = "Exit";
+            this.ExitButton.ForeColor = System.Drawing.Color.White;
+            this.ExitButton.UseVisualStyleBackColor = true;
+            this.ExitButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.ExitButton.Click += new System.EventHandler(this.ExitButton_Click);
             // 
             // NextGames
             // 
@@ -232,17 +232,17 @@ namespace PcGameConsole
             this.PreviousGames.Visible = false;
             this.PreviousGames.Click += new System.EventHandler(this.PreviousGames_Click);
             // 
-            // listView1
+            // FoundGamesListView
             // 
-            this.listView1.CheckBoxes = true;
-            this.listView1.FullRowSelect = true;
-            this.listView1.HideSelection = false;
-            this.listView1.Location = new System.Drawing.Point(30, 120);
-            this.listView1.Name = "listView1";
-            this.listView1.Size = new System.Drawing.Size(1220, 800);
-            this.listView1.View = System.Windows.Forms.View.Details;
-            this.listView1.Visible = false;
-            this.listView1.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.listView1_ItemCheck);
+            this.FoundGamesListView.CheckBoxes = true;
+            this.FoundGamesListView.FullRowSelect = true;
+            this.FoundGamesListView.HideSelection = false;
+            this.FoundGamesListView.Location = new System.Drawing.Point(30, 120);
+            this.FoundGamesListView.Name = "FoundGamesListView";
+            this.FoundGamesListView.Size = new System.Drawing.Size(1220, 800);
+            this.FoundGamesListView.View = System.Windows.Forms.View.Details;
+            this.FoundGamesListView.Visible = false;
+            this.FoundGamesListView.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.FoundGamesListView_ItemCheck);
             // 
             // AddGamesLabel
             // 
@@ -289,8 +289,8 @@ namespace PcGameConsole
             this.SettingsPanel.BackColor = System.Drawing.Color.FromArgb(40, 46, 64);
             this.SettingsPanel.Controls.Add(this.PasswordLabel);
             this.SettingsPanel.Controls.Add(this.VGamepadPassword);
-            this.SettingsPanel.Controls.Add(this.checkBox1);
-            this.SettingsPanel.Controls.Add(this.bunifuImageButton6);
+            this.SettingsPanel.Controls.Add(this.GameModeCheckBox);
+            this.SettingsPanel.Controls.Add(this.BodySettingsButton);
             this.SettingsPanel.Controls.Add(this.CloseSettings);
             this.SettingsPanel.Location = new System.Drawing.Point(390, 200);
             this.SettingsPanel.Name = "SettingsPanel";
@@ -314,24 +314,24 @@ namespace PcGameConsole
             this.VGamepadPassword.UseSystemPasswordChar = true;
             this.VGamepadPassword.TextChanged += new System.EventHandler(this.VGamepadPassword_TextChanged);
             // 
-            // checkBox1
+            // GameModeCheckBox
             // 
-            this.checkBox1.AutoSize = true;
-            this.checkBox1.ForeColor = System.Drawing.Color.White;
-            this.checkBox1.Location = new System.Drawing.Point(20, 70);
-            this.checkBox1.Name = "checkBox1";
-            this.checkBox1.Text = "Game mode: stop optional Windows services while a game runs";
-            this.checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.GameModeCheckBox.AutoSize = true;
+            this.GameModeCheckBox.ForeColor = System.Drawing.Color.White;
+            this.GameModeCheckBox.Location = new System.Drawing.Point(20, 70);
+            this.GameModeCheckBox.Name = "GameModeCheckBox";
+            this.GameModeCheckBox.Text = "Game mode: stop optional Windows services while a game runs";
+            this.GameModeCheckBox.CheckedChanged += new System.EventHandler(this.GameModeCheckBox_CheckedChanged);
             // 
-            // bunifuImageButton6
+            // BodySettingsButton
             // 
-            this.bunifuImageButton6.Location = new System.Drawing.Point(20, 120);
-            this.bunifuImageButton6.Name = "bunifuImageButton6";
-            this.bunifuImageButton6.Size = new System.Drawing.Size(140, 32);
-            this.bunifuImageButton6.Text = "Body moves";
-            this.bunifuImageButton6.ForeColor = System.Drawing.Color.White;
-            this.bunifuImageButton6.UseVisualStyleBackColor = true;
-            this.bunifuImageButton6.Click += new System.EventHandler(this.bunifuImageButton6_Click);
+            this.BodySettingsButton.Location = new System.Drawing.Point(20, 120);
+            this.BodySettingsButton.Name = "BodySettingsButton";
+            this.BodySettingsButton.Size = new System.Drawing.Size(140, 32);
+            this.BodySettingsButton.Text = "Body moves";
+            this.BodySettingsButton.ForeColor = System.Drawing.Color.White;
+            this.BodySettingsButton.UseVisualStyleBackColor = true;
+            this.BodySettingsButton.Click += new System.EventHandler(this.BodySettingsButton_Click);
             // 
             // CloseSettings
             // 
@@ -702,7 +702,7 @@ namespace PcGameConsole
             // 
             // joystickTimer
             // 
-            this.joystickTimer.Tick += new System.EventHandler(this.joystickTimer_Tick_1);
+            this.joystickTimer.Tick += new System.EventHandler(this.joystickTimer_Tick);
             // 
             // Form1
             // 
@@ -711,7 +711,7 @@ namespace PcGameConsole
             this.ClientSize = new System.Drawing.Size(1280, 1024);
             this.Controls.Add(this.SettingsPanel);
             this.Controls.Add(this.BodyPanel);
-            this.Controls.Add(this.listView1);
+            this.Controls.Add(this.FoundGamesListView);
             this.Controls.Add(this.SearchGames);
             this.Controls.Add(this.AddGamesLabel);
             this.Controls.Add(this.AddGamesButton);
@@ -722,18 +722,18 @@ namespace PcGameConsole
             this.Controls.Add(this.LoadingBar);
             this.Controls.Add(this.LoadingGame);
             this.Controls.Add(this.Notifications);
-            this.Controls.Add(this.bunifuImageButton4);
+            this.Controls.Add(this.AddGameManuallyButton);
             this.Controls.Add(this.SettingsButton);
             this.Controls.Add(this.CursorSize);
-            this.Controls.Add(this.bunifuImageButton7);
+            this.Controls.Add(this.ExitButton);
             this.Controls.Add(this.IPLabel);
             this.Controls.Add(this.VersionContainer);
-            this.Controls.Add(this.pictureBox3);
+            this.Controls.Add(this.BackgroundPicture);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "Form1";
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Text = "PCGameConsole";
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox3)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.BackgroundPicture)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.BodyMovesImage)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.BodyMovesImage2)).EndInit();
             this.SettingsPanel.ResumeLayout(false);
@@ -746,20 +746,20 @@ namespace PcGameConsole
 
         #endregion
 
-        private System.Windows.Forms.PictureBox pictureBox3;
+        private System.Windows.Forms.PictureBox BackgroundPicture;
         private System.Windows.Forms.Label VersionContainer;
         private System.Windows.Forms.Label IPLabel;
         private System.Windows.Forms.Label Notifications;
         private System.Windows.Forms.Label LoadingBar;
         private System.Windows.Forms.Label LoadingGame;
         private System.Windows.Forms.Button LoadGamesButton;
-        private System.Windows.Forms.Button bunifuImageButton4;
+        private System.Windows.Forms.Button AddGameManuallyButton;
         private System.Windows.Forms.Button SettingsButton;
         private System.Windows.Forms.Button CursorSize;
-        private System.Windows.Forms.Button bunifuImageButton7;
+        private System.Windows.Forms.Button ExitButton;
         private System.Windows.Forms.Label NextGames;
         private System.Windows.Forms.Label PreviousGames;
-        private System.Windows.Forms.ListView listView1;
+        private System.Windows.Forms.ListView FoundGamesListView;
         private System.Windows.Forms.TextBox SearchGames;
         private System.Windows.Forms.Label AddGamesLabel;
         private System.Windows.Forms.Button AddGamesButton;
@@ -767,8 +767,8 @@ namespace PcGameConsole
         private System.Windows.Forms.Panel SettingsPanel;
         private System.Windows.Forms.Label PasswordLabel;
         private System.Windows.Forms.TextBox VGamepadPassword;
-        private System.Windows.Forms.CheckBox checkBox1;
-        private System.Windows.Forms.Button bunifuImageButton6;
+        private System.Windows.Forms.CheckBox GameModeCheckBox;
+        private System.Windows.Forms.Button BodySettingsButton;
         private System.Windows.Forms.Button CloseSettings;
         private System.Windows.Forms.Panel BodyPanel;
         private System.Windows.Forms.Label BodyHeader;
@@ -804,7 +804,7 @@ namespace PcGameConsole
         private System.Windows.Forms.Label label19;
         private System.Windows.Forms.Label label20;
         private System.Windows.Forms.Label label21;
-        private System.Windows.Forms.ToolTip toolTip5;
+        private System.Windows.Forms.ToolTip GameButtonToolTip;
         private System.Windows.Forms.Timer joystickTimer;
         private BunifuAnimatorNS.BunifuTransition bunifuTransition;
     }

@@ -475,13 +475,13 @@ namespace PcGameConsole
                 HideLoadingGames();
                 ShowAddGames();
 
-                listView1.View = View.Details;
+                FoundGamesListView.View = View.Details;
                 // Columns are added only on the first call, so reopening the list does not
                 // duplicate them.
-                if (listView1.Columns.Count == 0)
+                if (FoundGamesListView.Columns.Count == 0)
                 {
-                    listView1.Columns.Add("Name", 150);
-                    listView1.Columns.Add("Path", 500);
+                    FoundGamesListView.Columns.Add("Name", 150);
+                    FoundGamesListView.Columns.Add("Path", 500);
                 }
 
                 // create DataTable once
@@ -550,11 +550,11 @@ namespace PcGameConsole
                 // Otherwise rebuilding the list would look like user clicks and would change
                 // gamesToAdd and gamesToRemove.
                 _suppressListViewCheckEvents = true;
-                listView1.BeginUpdate();
+                FoundGamesListView.BeginUpdate();
                 try
                 {
-                    listView1.Items.Clear();
-                    listView1.ShowItemToolTips = true;
+                    FoundGamesListView.Items.Clear();
+                    FoundGamesListView.ShowItemToolTips = true;
 
                     foreach (DataRowView rowView in view)
                     {
@@ -574,18 +574,18 @@ namespace PcGameConsole
                         li.Tag = fullPath;
                         li.Checked = shouldCheck;
                         li.ToolTipText = $"{name} in {directory}";
-                        listView1.Items.Add(li);
+                        FoundGamesListView.Items.Add(li);
                     }
 
                 }
                 finally
                 {
-                    listView1.EndUpdate();
+                    FoundGamesListView.EndUpdate();
                     _suppressListViewCheckEvents = false;
                 }
 
                 // Scroll to the top only if there are items
-                if (listView1.Items.Count > 0) listView1.EnsureVisible(0);
+                if (FoundGamesListView.Items.Count > 0) FoundGamesListView.EnsureVisible(0);
             });
         }
 
@@ -600,11 +600,11 @@ namespace PcGameConsole
         /// A ticked game that is not saved yet is queued to be added; an unticked saved game is
         /// queued to be removed. Ticks that PopulateListView sets are ignored.
         /// </summary>
-        private void listView1_ItemCheck(object sender, ItemCheckEventArgs e)
+        private void FoundGamesListView_ItemCheck(object sender, ItemCheckEventArgs e)
         {
             if (_suppressListViewCheckEvents) return;
 
-            string path = BuildExeFullPath(listView1.Items[e.Index]);
+            string path = BuildExeFullPath(FoundGamesListView.Items[e.Index]);
             Predicate<GameListItem> samePath = g => string.Equals(g.GameEXEPath, path, StringComparison.OrdinalIgnoreCase);
             gamesToAdd.RemoveAll(samePath);
             gamesToRemove.RemoveAll(samePath);
@@ -637,7 +637,7 @@ namespace PcGameConsole
         // Closes the list of found games and shows the saved games again.
         private void CloseAddGames_Click(object sender, EventArgs e)
         {
-            listView1.Visible = false;
+            FoundGamesListView.Visible = false;
             SearchGames.Visible = false;
             AddGamesLabel.Visible = false;
             AddGamesButton.Visible = false;
@@ -655,7 +655,7 @@ namespace PcGameConsole
         }
 
         // The '+' button: adds one game picked by hand.
-        private void bunifuImageButton4_Click(object sender, EventArgs e)
+        private void AddGameManuallyButton_Click(object sender, EventArgs e)
         {
             try
             {
@@ -947,7 +947,7 @@ namespace PcGameConsole
         /// the UI thread to debounce the button so one press does not toggle twice. If reading the
         /// pad fails, the timer stops and searching for a pad starts again.
         /// </summary>
-        private void joystickTimer_Tick_1(object sender, EventArgs e)
+        private void joystickTimer_Tick(object sender, EventArgs e)
         {
             try
             {
@@ -1270,7 +1270,7 @@ namespace PcGameConsole
             }
         }
 
-        private void bunifuImageButton7_Click(object sender, EventArgs e)
+        private void ExitButton_Click(object sender, EventArgs e)
         {
             try
             {
@@ -1355,7 +1355,7 @@ namespace PcGameConsole
                 LoadingBar.Visible = true;
                 LoadingGame.Visible = true;
                 LoadGamesButton.Visible = false;
-                bunifuImageButton4.Enabled = false;
+                AddGameManuallyButton.Enabled = false;
             });
         }
 
@@ -1384,7 +1384,7 @@ namespace PcGameConsole
             {
                 LoadingBar.Visible = false;
                 LoadGamesButton.Visible = true;
-                bunifuImageButton4.Enabled = true;
+                AddGameManuallyButton.Enabled = true;
             });
         }
 
@@ -1397,10 +1397,10 @@ namespace PcGameConsole
             RunOnUiThread(() =>
             {
                 RemoveGamesButtons();
-                listView1.Parent = pictureBox3;
-                listView1.BackColor = Color.FromArgb(10, 143, 205);
-                listView1.BringToFront();
-                listView1.Visible = true;
+                FoundGamesListView.Parent = BackgroundPicture;
+                FoundGamesListView.BackColor = Color.FromArgb(10, 143, 205);
+                FoundGamesListView.BringToFront();
+                FoundGamesListView.Visible = true;
 
                 AddGamesLabel.Visible = true;
 
@@ -1420,7 +1420,7 @@ namespace PcGameConsole
         {
             RunOnUiThread(() =>
             {
-                NextGames.Parent = pictureBox3;
+                NextGames.Parent = BackgroundPicture;
                 NextGames.BackColor = Color.Transparent;
                 NextGames.Visible = true;
             });
@@ -1438,7 +1438,7 @@ namespace PcGameConsole
         {
             RunOnUiThread(() =>
             {
-                PreviousGames.Parent = pictureBox3;
+                PreviousGames.Parent = BackgroundPicture;
                 PreviousGames.BackColor = Color.Transparent;
                 PreviousGames.Visible = true;
             });

@@ -149,9 +149,9 @@ namespace PcGameConsole
         /// <summary>
         /// Saves right after the change so that the game mode flag is kept across restarts.
         /// </summary>
-        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        private void GameModeCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            if (checkBox1.Checked)
+            if (GameModeCheckBox.Checked)
             {
                 gameModeOn = true;
             }
@@ -204,7 +204,7 @@ namespace PcGameConsole
             }
 
             VGamepadPassword.Text = vGamepadPassword;
-            checkBox1.Checked = gameModeOn;
+            GameModeCheckBox.Checked = gameModeOn;
         }
 
         private void WriteSettings()
@@ -280,7 +280,7 @@ namespace PcGameConsole
             }
         }
 
-        private void bunifuImageButton6_Click(object sender, EventArgs e)
+        private void BodySettingsButton_Click(object sender, EventArgs e)
         {
             ShowBodySettings();
         }

@@ -599,14 +599,14 @@ namespace PcGameConsole
 
         private void InitJoystickWorker()
         {
-            Notifications.Parent = pictureBox3;
+            Notifications.Parent = BackgroundPicture;
             Notifications.BackColor = Color.Transparent;
-            LoadingBar.Parent = pictureBox3;
+            LoadingBar.Parent = BackgroundPicture;
             LoadingBar.BackColor = Color.Transparent;
-            LoadingGame.Parent = pictureBox3;
+            LoadingGame.Parent = BackgroundPicture;
             LoadingGame.BackColor = Color.Transparent;
-            listView1.Parent = pictureBox3;
-            listView1.BackColor = Color.White;
+            FoundGamesListView.Parent = BackgroundPicture;
+            FoundGamesListView.BackColor = Color.White;
 
             if (_joystickWorker != null)
             {
@@ -886,9 +886,9 @@ namespace PcGameConsole
 
                 // TimePlayed.MinValue means never played and shows 00:00. The hours count whole
                 // days too, so 25 hours show as 25.
-                toolTip5.SetToolTip(gameButton, $"{(gl.TimePlayed != TimeSpan.MinValue ? $"{((int)gl.TimePlayed.TotalHours).ToString("00")}:{gl.TimePlayed.Minutes.ToString("00")}" : "00:00")} Time Played/Left click to launch/Right click to change image/Middle click to remove");
+                GameButtonToolTip.SetToolTip(gameButton, $"{(gl.TimePlayed != TimeSpan.MinValue ? $"{((int)gl.TimePlayed.TotalHours).ToString("00")}:{gl.TimePlayed.Minutes.ToString("00")}" : "00:00")} Time Played/Left click to launch/Right click to change image/Middle click to remove");
 
-                toolTip5.InitialDelay = 1500;
+                GameButtonToolTip.InitialDelay = 1500;
                 AddControl(bunifuTransition, gameButton);
 
                 howManyButtonsPerRow++;

@@ -22,7 +22,7 @@ namespace PcGameConsole.Tests
             App app = new App();
             app.WaitForStartup();
             app.Set("myMusicPath", music);
-            app.Call("bunifuImageButton7_Click", null, EventArgs.Empty);
+            app.Call("ExitButton_Click", null, EventArgs.Empty);
 
             Assert.Equal(new[] { "Mine.wpl", "PCGameConsolePlaylist.m3u" }, Directory.GetFiles(playlists).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
             App.Until(() => app.Form.IsDisposed, "the window closes");

@@ -19,7 +19,7 @@ namespace PcGameConsole.Tests
             {
                 App.Until(() => App.Run(() => app.Get<Button>("LoadGamesButton").Visible), "the scan button shows");
                 app.Call("LoadGamesButton_Click", null, EventArgs.Empty);
-                ListView list = app.Get<ListView>("listView1");
+                ListView list = app.Get<ListView>("FoundGamesListView");
                 App.Until(() => App.Run(() => list.Visible && list.Items.Count > 0), "the scan lists the executables", 120);
 
                 App.Run(() => list.Items.Cast<ListViewItem>().Single(i => (string)i.Tag == game).Checked = true);
@@ -41,7 +41,7 @@ namespace PcGameConsole.Tests
             {
                 List<FileInfo> files = new[] { "/a/O'Brien.exe", "/a/[Beta] Game.exe", "/b/Gamma.exe", "/a/50%.exe" }.Select(f => new FileInfo(f)).ToList();
                 app.Call("PopulateGameList", files);
-                ListView list = app.Get<ListView>("listView1");
+                ListView list = app.Get<ListView>("FoundGamesListView");
                 TextBox search = app.Get<TextBox>("SearchGames");
                 string[] Shown(string text) => App.Run(() =>
                 {
@@ -66,7 +66,7 @@ namespace PcGameConsole.Tests
             {
                 App.Until(() => app.GameButtons().Length == 1, "the saved game shows");
                 app.Call("PopulateGameList", new[] { "/a/Saved.exe", "/a/New.exe" }.Select(f => new FileInfo(f)).ToList());
-                ListView list = app.Get<ListView>("listView1");
+                ListView list = app.Get<ListView>("FoundGamesListView");
                 ListViewItem Item(string name) => list.Items.Cast<ListViewItem>().Single(i => i.Text == name);
 
                 // The saved game starts ticked; the rebuild of the list queues nothing.

@@ -48,9 +48,9 @@ namespace PcGameConsole.Tests
                 App.Run(() => app.Get<Timer>("joystickTimer").Enabled = false);
                 File.WriteAllText(pad, "Button 9");
 
-                app.Call("joystickTimer_Tick_1", null, EventArgs.Empty);
+                app.Call("joystickTimer_Tick", null, EventArgs.Empty);
                 App.Until(() => App.Run(() => app.Form.WindowState) == FormWindowState.Minimized, "the window minimizes");
-                app.Call("joystickTimer_Tick_1", null, EventArgs.Empty);
+                app.Call("joystickTimer_Tick", null, EventArgs.Empty);
                 App.Until(() => App.Run(() => app.Form.WindowState) == FormWindowState.Normal, "the window comes back");
             }
         }

@@ -15,7 +15,7 @@ namespace PcGameConsole.Tests
             using (App app = new App())
             {
                 app.Call("SettingsButton_Click", null, EventArgs.Empty);
-                app.Call("bunifuImageButton6_Click", null, EventArgs.Empty);
+                app.Call("BodySettingsButton_Click", null, EventArgs.Empty);
                 ComboBox leftHandUp = app.Get<ComboBox>("comboBox1");
                 // The panel shows the default binding of each move.
                 Assert.Equal("LEFT", App.Run(() => leftHandUp.SelectedItem));
@@ -48,14 +48,14 @@ namespace PcGameConsole.Tests
                 Assert.Contains("bodyTrackerSettings=left_handUp?NL&", File.ReadAllText(App.DataPath("Settings.config")));
 
                 App.Run(() => app.Get<TextBox>("VGamepadPassword").Text = "pass=word");
-                App.Run(() => app.Get<CheckBox>("checkBox1").Checked = true);
+                App.Run(() => app.Get<CheckBox>("GameModeCheckBox").Checked = true);
             }
 
             using (App app = new App(show: false))
             {
                 Assert.False(app.Get<bool>("_needsPasswordPrompt"));
                 Assert.Equal("pass=word", App.Run(() => app.Get<TextBox>("VGamepadPassword").Text));
-                Assert.True(App.Run(() => app.Get<CheckBox>("checkBox1").Checked));
+                Assert.True(App.Run(() => app.Get<CheckBox>("GameModeCheckBox").Checked));
                 Assert.True(app.Get<bool>("gameModeOn"));
             }
         }
