@@ -855,43 +855,41 @@ namespace PcGameConsole
                     // 2. Attempt to aquire the current controller
                     if (joyStick.Acquire().IsSuccess)
                     {
-                        var j = joyStick;
-
                         // 3. Stop when we found an active controller or another thread found one without waiting for all joyStick acquire
                         while (stick == null)
                         {
-                            var state1 = j.GetCurrentState();
+                            var state = joyStick.GetCurrentState();
 
                             // Check for input changes
-                            if (state1.AccelerationX != 0 ||
-                                state1.AccelerationY != 0 ||
-                                state1.AccelerationZ != 0 ||
-                                state1.AngularAccelerationX != 0 ||
-                                state1.AngularAccelerationY != 0 ||
-                                state1.AngularAccelerationZ != 0 ||
-                                state1.AngularVelocityX != 0 ||
-                                state1.AngularVelocityY != 0 ||
-                                state1.AngularVelocityZ != 0 ||
-                                state1.ForceX != 0 ||
-                                state1.ForceY != 0 ||
-                                state1.ForceZ != 0 ||
-                                state1.RotationX != 0 ||
-                                state1.RotationY != 0 ||
-                                state1.RotationZ != 0 ||
-                                state1.TorqueX != 0 ||
-                                state1.TorqueY != 0 ||
-                                state1.TorqueZ != 0 ||
-                                state1.VelocityX != 0 ||
-                                state1.VelocityY != 0 ||
-                                state1.VelocityZ != 0 ||
-                                state1.X != 0 ||
-                                state1.Y != 0 ||
-                                state1.Z != 0 ||
-                                state1.GetButtons().ToList().Any(b => b))
+                            if (state.AccelerationX != 0 ||
+                                state.AccelerationY != 0 ||
+                                state.AccelerationZ != 0 ||
+                                state.AngularAccelerationX != 0 ||
+                                state.AngularAccelerationY != 0 ||
+                                state.AngularAccelerationZ != 0 ||
+                                state.AngularVelocityX != 0 ||
+                                state.AngularVelocityY != 0 ||
+                                state.AngularVelocityZ != 0 ||
+                                state.ForceX != 0 ||
+                                state.ForceY != 0 ||
+                                state.ForceZ != 0 ||
+                                state.RotationX != 0 ||
+                                state.RotationY != 0 ||
+                                state.RotationZ != 0 ||
+                                state.TorqueX != 0 ||
+                                state.TorqueY != 0 ||
+                                state.TorqueZ != 0 ||
+                                state.VelocityX != 0 ||
+                                state.VelocityY != 0 ||
+                                state.VelocityZ != 0 ||
+                                state.X != 0 ||
+                                state.Y != 0 ||
+                                state.Z != 0 ||
+                                state.GetButtons().Any(b => b))
                             {
                                 // Controller input detected, set it as the active one. Only the
                                 // first pad to claim stick sets the mapping.
-                                if (Interlocked.CompareExchange(ref stick, j, null) != null)
+                                if (Interlocked.CompareExchange(ref stick, joyStick, null) != null)
                                 {
                                     break;
                                 }

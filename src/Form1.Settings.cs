@@ -385,7 +385,7 @@ namespace PcGameConsole
         /// </summary>
         private void BodySettingCloseButton_Click(object sender, EventArgs e)
         {
-            HideBodySetings();
+            HideBodySettings();
             RemoveGamesButtons();
             InitLoadGamesWorker();
         }
@@ -393,7 +393,7 @@ namespace PcGameConsole
         /// Hides every control that ShowBodySettings shows, plus comboBox11 and label21. It then
         /// restarts the gamepad service.
         /// </summary>
-        private void HideBodySetings()
+        private void HideBodySettings()
         {
             if (LoadingBar.InvokeRequired)
             {
@@ -514,7 +514,7 @@ namespace PcGameConsole
             // throws here before anything is changed.
             string selectedValue = GetRightKeyName(comboBox.SelectedItem.ToString());
             string oldValue = "";
-            string mosorValue = "";
+            string downValue = "";
             string NewDownValue = "";
             // Each case follows the same steps. First it rewrites the move's own "name?value"
             // entry in bodyTrackerSettings. Then it updates the linked "...Down" entry so the same
@@ -552,8 +552,8 @@ namespace PcGameConsole
 
                     // This is the Down entry that is linked to this move. It is read only after
                     // the Up entry has been rewritten, so it sees the current string.
-                    mosorValue = new Regex(@"left_handDown[^&]*").Match(bodyTrackerSettings).Value;
-                    if (!string.IsNullOrEmpty(mosorValue))
+                    downValue = new Regex(@"left_handDown[^&]*").Match(bodyTrackerSettings).Value;
+                    if (!string.IsNullOrEmpty(downValue))
                       {
                           if (!string.IsNullOrEmpty(oldValue) && oldValue != selectedValue)
                           {
@@ -562,10 +562,10 @@ namespace PcGameConsole
                               // "left_handDown?!X!NR!Menu!LB!NU". Replace changes every "!"+old
                               // inside the entry, so any button name that starts with the old one
                               // is changed as well.
-                              NewDownValue = mosorValue.Replace("!" + oldValue, "!" + selectedValue);
+                              NewDownValue = downValue.Replace("!" + oldValue, "!" + selectedValue);
                               // The whole entry text is replaced across the full string. If the
                               // same text appears again somewhere else, that copy changes too.
-                              bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, NewDownValue);
+                              bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, NewDownValue);
                           }
                           else
                           {
@@ -573,9 +573,9 @@ namespace PcGameConsole
                               // the Down entry does not already mention it. This check looks for
                               // the text anywhere in the entry, so a name that is part of a longer
                               // name counts as present.
-                              if (!mosorValue.Contains(selectedValue))
+                              if (!downValue.Contains(selectedValue))
                               {
-                                  bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, mosorValue + '!' + selectedValue);
+                                  bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, downValue + '!' + selectedValue);
                               }
                           }
 
@@ -605,19 +605,19 @@ namespace PcGameConsole
                     }
 
 
-                    mosorValue = new Regex(@"right_handDown[^&]*").Match(bodyTrackerSettings).Value;
-                    if (!string.IsNullOrEmpty(mosorValue))
+                    downValue = new Regex(@"right_handDown[^&]*").Match(bodyTrackerSettings).Value;
+                    if (!string.IsNullOrEmpty(downValue))
                     {
                         if (!string.IsNullOrEmpty(oldValue) && oldValue != selectedValue)
                         {
-                            NewDownValue = mosorValue.Replace("!" + oldValue, "!" + selectedValue);
-                            bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, NewDownValue);
+                            NewDownValue = downValue.Replace("!" + oldValue, "!" + selectedValue);
+                            bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, NewDownValue);
                         }
                         else
                         {
-                            if (!mosorValue.Contains(selectedValue))
+                            if (!downValue.Contains(selectedValue))
                             {
-                                bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, mosorValue + '!' + selectedValue);
+                                bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, downValue + '!' + selectedValue);
                             }
                         }
 
@@ -646,19 +646,19 @@ namespace PcGameConsole
                     // Both-hands moves update the right and the left Down entries, one after the
                     // other. The left entry is matched again after the right one has been written,
                     // so each step works on the latest string.
-                    mosorValue = new Regex(@"right_handDown[^&]*").Match(bodyTrackerSettings).Value;
-                    if (!string.IsNullOrEmpty(mosorValue))
+                    downValue = new Regex(@"right_handDown[^&]*").Match(bodyTrackerSettings).Value;
+                    if (!string.IsNullOrEmpty(downValue))
                     {
                         if (!string.IsNullOrEmpty(oldValue) && oldValue != selectedValue)
                         {
-                            NewDownValue = mosorValue.Replace("!" + oldValue, "!" + selectedValue);
-                            bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, NewDownValue);
+                            NewDownValue = downValue.Replace("!" + oldValue, "!" + selectedValue);
+                            bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, NewDownValue);
                         }
                         else
                         {
-                            if (!mosorValue.Contains(selectedValue))
+                            if (!downValue.Contains(selectedValue))
                             {
-                                bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, mosorValue + '!' + selectedValue);
+                                bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, downValue + '!' + selectedValue);
                             }
                         }
 
@@ -668,19 +668,19 @@ namespace PcGameConsole
                         bodyTrackerSettings = bodyTrackerSettings + "&right_handDown?" +"!"+ selectedValue;
                     }
 
-                    mosorValue = new Regex(@"left_handDown[^&]*").Match(bodyTrackerSettings).Value;
-                    if (!string.IsNullOrEmpty(mosorValue))
+                    downValue = new Regex(@"left_handDown[^&]*").Match(bodyTrackerSettings).Value;
+                    if (!string.IsNullOrEmpty(downValue))
                     {
                         if (!string.IsNullOrEmpty(oldValue) && oldValue != selectedValue)
                         {
-                            NewDownValue = mosorValue.Replace("!" + oldValue, "!" + selectedValue);
-                            bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, NewDownValue);
+                            NewDownValue = downValue.Replace("!" + oldValue, "!" + selectedValue);
+                            bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, NewDownValue);
                         }
                         else
                         {
-                            if (!mosorValue.Contains(selectedValue))
+                            if (!downValue.Contains(selectedValue))
                             {
-                                bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, mosorValue + '!' + selectedValue);
+                                bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, downValue + '!' + selectedValue);
                             }
                         }
 
@@ -709,19 +709,19 @@ namespace PcGameConsole
                         bodyTrackerSettings = bodyTrackerSettings + "&left_handUpUp?" + selectedValue;
                     }
 
-                    mosorValue = new Regex(@"left_handDown[^&]*").Match(bodyTrackerSettings).Value;
-                    if (!string.IsNullOrEmpty(mosorValue))
+                    downValue = new Regex(@"left_handDown[^&]*").Match(bodyTrackerSettings).Value;
+                    if (!string.IsNullOrEmpty(downValue))
                     {
                         if (!string.IsNullOrEmpty(oldValue) && oldValue != selectedValue)
                         {
-                            NewDownValue = mosorValue.Replace("!" + oldValue, "!" + selectedValue);
-                            bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, NewDownValue);
+                            NewDownValue = downValue.Replace("!" + oldValue, "!" + selectedValue);
+                            bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, NewDownValue);
                         }
                         else
                         {
-                            if (!mosorValue.Contains(selectedValue))
+                            if (!downValue.Contains(selectedValue))
                             {
-                                bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, mosorValue + '!' + selectedValue);
+                                bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, downValue + '!' + selectedValue);
                             }
                         }
 
@@ -748,19 +748,19 @@ namespace PcGameConsole
                         bodyTrackerSettings = bodyTrackerSettings + "&right_handUpUp?" + selectedValue;
                     }
 
-                    mosorValue = new Regex(@"right_handDown[^&]*").Match(bodyTrackerSettings).Value;
-                    if (!string.IsNullOrEmpty(mosorValue))
+                    downValue = new Regex(@"right_handDown[^&]*").Match(bodyTrackerSettings).Value;
+                    if (!string.IsNullOrEmpty(downValue))
                     {
                         if (!string.IsNullOrEmpty(oldValue) && oldValue != selectedValue)
                         {
-                            NewDownValue = mosorValue.Replace("!" + oldValue, "!" + selectedValue);
-                            bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, NewDownValue);
+                            NewDownValue = downValue.Replace("!" + oldValue, "!" + selectedValue);
+                            bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, NewDownValue);
                         }
                         else
                         {
-                            if (!mosorValue.Contains(selectedValue))
+                            if (!downValue.Contains(selectedValue))
                             {
-                                bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, mosorValue + '!' + selectedValue);
+                                bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, downValue + '!' + selectedValue);
                             }
                         }
 
@@ -786,19 +786,19 @@ namespace PcGameConsole
                     {
                         bodyTrackerSettings = bodyTrackerSettings + "&both_handUpUp?" + selectedValue;
                     }
-                    mosorValue = new Regex(@"right_handDown[^&]*").Match(bodyTrackerSettings).Value;
-                    if (!string.IsNullOrEmpty(mosorValue))
+                    downValue = new Regex(@"right_handDown[^&]*").Match(bodyTrackerSettings).Value;
+                    if (!string.IsNullOrEmpty(downValue))
                     {
                         if (!string.IsNullOrEmpty(oldValue) && oldValue != selectedValue)
                         {
-                            NewDownValue = mosorValue.Replace("!" + oldValue, "!" + selectedValue);
-                            bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, NewDownValue);
+                            NewDownValue = downValue.Replace("!" + oldValue, "!" + selectedValue);
+                            bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, NewDownValue);
                         }
                         else
                         {
-                            if (!mosorValue.Contains(selectedValue))
+                            if (!downValue.Contains(selectedValue))
                             {
-                                bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, mosorValue + '!' + selectedValue);
+                                bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, downValue + '!' + selectedValue);
                             }
                         }
 
@@ -808,19 +808,19 @@ namespace PcGameConsole
                         bodyTrackerSettings = bodyTrackerSettings + "&right_handDown?"+"!" + selectedValue;
                     }
 
-                    mosorValue = new Regex(@"left_handDown[^&]*").Match(bodyTrackerSettings).Value;
-                    if (!string.IsNullOrEmpty(mosorValue))
+                    downValue = new Regex(@"left_handDown[^&]*").Match(bodyTrackerSettings).Value;
+                    if (!string.IsNullOrEmpty(downValue))
                     {
                         if (!string.IsNullOrEmpty(oldValue) && oldValue != selectedValue)
                         {
-                            NewDownValue = mosorValue.Replace("!" + oldValue, "!" + selectedValue);
-                            bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, NewDownValue);
+                            NewDownValue = downValue.Replace("!" + oldValue, "!" + selectedValue);
+                            bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, NewDownValue);
                         }
                         else
                         {
-                            if (!mosorValue.Contains(selectedValue))
+                            if (!downValue.Contains(selectedValue))
                             {
-                                bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, mosorValue + '!' + selectedValue);
+                                bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, downValue + '!' + selectedValue);
                             }
                         }
 
@@ -848,19 +848,19 @@ namespace PcGameConsole
                     }
 
                   
-                    mosorValue = new Regex(@"left_handDown[^&]*").Match(bodyTrackerSettings).Value;
-                    if (!string.IsNullOrEmpty(mosorValue))
+                    downValue = new Regex(@"left_handDown[^&]*").Match(bodyTrackerSettings).Value;
+                    if (!string.IsNullOrEmpty(downValue))
                     {
                         if (!string.IsNullOrEmpty(oldValue) && oldValue != selectedValue)
                         {
-                            NewDownValue = mosorValue.Replace("!" + oldValue, "!" + selectedValue);
-                            bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, NewDownValue);
+                            NewDownValue = downValue.Replace("!" + oldValue, "!" + selectedValue);
+                            bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, NewDownValue);
                         }
                         else
                         {
-                            if (!mosorValue.Contains(selectedValue))
+                            if (!downValue.Contains(selectedValue))
                             {
-                                bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, mosorValue + '!' + selectedValue);
+                                bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, downValue + '!' + selectedValue);
                             }
                         }
 
@@ -886,19 +886,19 @@ namespace PcGameConsole
                         bodyTrackerSettings = bodyTrackerSettings + "&right_handForward?" + selectedValue;
                     }
 
-                    mosorValue = new Regex(@"right_handDown[^&]*").Match(bodyTrackerSettings).Value;
-                    if (!string.IsNullOrEmpty(mosorValue))
+                    downValue = new Regex(@"right_handDown[^&]*").Match(bodyTrackerSettings).Value;
+                    if (!string.IsNullOrEmpty(downValue))
                     {
                         if (!string.IsNullOrEmpty(oldValue) && oldValue != selectedValue)
                         {
-                            NewDownValue = mosorValue.Replace("!" + oldValue, "!" + selectedValue);
-                            bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, NewDownValue);
+                            NewDownValue = downValue.Replace("!" + oldValue, "!" + selectedValue);
+                            bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, NewDownValue);
                         }
                         else
                         {
-                            if (!mosorValue.Contains(selectedValue))
+                            if (!downValue.Contains(selectedValue))
                             {
-                                bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, mosorValue + '!' + selectedValue);
+                                bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, downValue + '!' + selectedValue);
                             }
                         }
 
@@ -925,19 +925,19 @@ namespace PcGameConsole
                         bodyTrackerSettings = bodyTrackerSettings + "&left_footLeft?" + selectedValue;
                     }
 
-                    mosorValue = new Regex(@"left_footDown[^&]*").Match(bodyTrackerSettings).Value;
-                    if (!string.IsNullOrEmpty(mosorValue))
+                    downValue = new Regex(@"left_footDown[^&]*").Match(bodyTrackerSettings).Value;
+                    if (!string.IsNullOrEmpty(downValue))
                     {
                         if (!string.IsNullOrEmpty(oldValue) && oldValue != selectedValue)
                         {
-                            NewDownValue = mosorValue.Replace("!" + oldValue, "!" + selectedValue);
-                            bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, NewDownValue);
+                            NewDownValue = downValue.Replace("!" + oldValue, "!" + selectedValue);
+                            bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, NewDownValue);
                         }
                         else
                         {
-                            if (!mosorValue.Contains(selectedValue))
+                            if (!downValue.Contains(selectedValue))
                             {
-                                bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, mosorValue + '!' + selectedValue);
+                                bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, downValue + '!' + selectedValue);
                             }
                         }
 
@@ -964,19 +964,19 @@ namespace PcGameConsole
                     }
 
 
-                    mosorValue = new Regex(@"right_footDown[^&]*").Match(bodyTrackerSettings).Value;
-                    if (!string.IsNullOrEmpty(mosorValue))
+                    downValue = new Regex(@"right_footDown[^&]*").Match(bodyTrackerSettings).Value;
+                    if (!string.IsNullOrEmpty(downValue))
                     {
                         if (!string.IsNullOrEmpty(oldValue) && oldValue != selectedValue)
                         {
-                            NewDownValue = mosorValue.Replace("!" + oldValue, "!" + selectedValue);
-                            bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, NewDownValue);
+                            NewDownValue = downValue.Replace("!" + oldValue, "!" + selectedValue);
+                            bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, NewDownValue);
                         }
                         else
                         {
-                            if (!mosorValue.Contains(selectedValue))
+                            if (!downValue.Contains(selectedValue))
                             {
-                                bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, mosorValue + '!' + selectedValue);
+                                bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, downValue + '!' + selectedValue);
                             }
                         }
 
@@ -1003,19 +1003,19 @@ namespace PcGameConsole
                         bodyTrackerSettings = bodyTrackerSettings + "&left_footUp?" + selectedValue;
                     }
 
-                    mosorValue = new Regex(@"left_footDown[^&]*").Match(bodyTrackerSettings).Value;
-                    if (!string.IsNullOrEmpty(mosorValue))
+                    downValue = new Regex(@"left_footDown[^&]*").Match(bodyTrackerSettings).Value;
+                    if (!string.IsNullOrEmpty(downValue))
                     {
                         if (!string.IsNullOrEmpty(oldValue) && oldValue != selectedValue)
                         {
-                            NewDownValue = mosorValue.Replace("!" + oldValue, "!" + selectedValue);
-                            bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, NewDownValue);
+                            NewDownValue = downValue.Replace("!" + oldValue, "!" + selectedValue);
+                            bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, NewDownValue);
                         }
                         else
                         {
-                            if (!mosorValue.Contains(selectedValue))
+                            if (!downValue.Contains(selectedValue))
                             {
-                                bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, mosorValue + '!' + selectedValue);
+                                bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, downValue + '!' + selectedValue);
                             }
                         }
 
@@ -1042,19 +1042,19 @@ namespace PcGameConsole
                         bodyTrackerSettings = bodyTrackerSettings + "&right_footUp?" + selectedValue;
                     }
 
-                    mosorValue = new Regex(@"right_footDown[^&]*").Match(bodyTrackerSettings).Value;
-                    if (!string.IsNullOrEmpty(mosorValue))
+                    downValue = new Regex(@"right_footDown[^&]*").Match(bodyTrackerSettings).Value;
+                    if (!string.IsNullOrEmpty(downValue))
                     {
                         if (!string.IsNullOrEmpty(oldValue) && oldValue != selectedValue)
                         {
-                            NewDownValue = mosorValue.Replace("!" + oldValue, "!" + selectedValue);
-                            bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, NewDownValue);
+                            NewDownValue = downValue.Replace("!" + oldValue, "!" + selectedValue);
+                            bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, NewDownValue);
                         }
                         else
                         {
-                            if (!mosorValue.Contains(selectedValue))
+                            if (!downValue.Contains(selectedValue))
                             {
-                                bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, mosorValue + '!' + selectedValue);
+                                bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, downValue + '!' + selectedValue);
                             }
                         }
 
@@ -1083,19 +1083,19 @@ namespace PcGameConsole
                     }
                     // Sitting is linked to both foot Down entries. They are updated right first,
                     // then left.
-                    mosorValue = new Regex(@"right_footDown[^&]*").Match(bodyTrackerSettings).Value;
-                    if (!string.IsNullOrEmpty(mosorValue))
+                    downValue = new Regex(@"right_footDown[^&]*").Match(bodyTrackerSettings).Value;
+                    if (!string.IsNullOrEmpty(downValue))
                     {
                         if (!string.IsNullOrEmpty(oldValue) && oldValue != selectedValue)
                         {
-                            NewDownValue = mosorValue.Replace("!" + oldValue, "!" + selectedValue);
-                            bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, NewDownValue);
+                            NewDownValue = downValue.Replace("!" + oldValue, "!" + selectedValue);
+                            bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, NewDownValue);
                         }
                         else
                         {
-                            if (!mosorValue.Contains(selectedValue))
+                            if (!downValue.Contains(selectedValue))
                             {
-                                bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, mosorValue + '!' + selectedValue);
+                                bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, downValue + '!' + selectedValue);
                             }
                         }
 
@@ -1105,19 +1105,19 @@ namespace PcGameConsole
                         bodyTrackerSettings = bodyTrackerSettings + "&right_footDown?"+ "!" + selectedValue;
                     }
 
-                    mosorValue = new Regex(@"left_footDown[^&]*").Match(bodyTrackerSettings).Value;
-                    if (!string.IsNullOrEmpty(mosorValue))
+                    downValue = new Regex(@"left_footDown[^&]*").Match(bodyTrackerSettings).Value;
+                    if (!string.IsNullOrEmpty(downValue))
                     {
                         if (!string.IsNullOrEmpty(oldValue) && oldValue != selectedValue)
                         {
-                            NewDownValue = mosorValue.Replace("!" + oldValue, "!" + selectedValue);
-                            bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, NewDownValue);
+                            NewDownValue = downValue.Replace("!" + oldValue, "!" + selectedValue);
+                            bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, NewDownValue);
                         }
                         else
                         {
-                            if (!mosorValue.Contains(selectedValue))
+                            if (!downValue.Contains(selectedValue))
                             {
-                                bodyTrackerSettings = bodyTrackerSettings.Replace(mosorValue, mosorValue + '!' + selectedValue);
+                                bodyTrackerSettings = bodyTrackerSettings.Replace(downValue, downValue + '!' + selectedValue);
                             }
                         }
 
