@@ -229,8 +229,6 @@ namespace PcGameConsole
                 {
                     if (stick != null)
                     {
-                        JoystickState state = new();
-
                         // Acquire the joystick
                         if (stick.Acquire().IsFailure)
                         {
@@ -249,7 +247,7 @@ namespace PcGameConsole
                             break;
                         }
 
-                        state = stick.GetCurrentState();
+                        JoystickState state = stick.GetCurrentState();
 
                         bool[] buttons = state.GetButtons();
 
@@ -441,8 +439,7 @@ namespace PcGameConsole
 
         private bool GamesLoaded()
         {
-            var path = GetDataFolder() + @"\GamesList.config";
-            return File.Exists(path);
+            return File.Exists(GetDataFolder() + @"\GamesList.config");
         }
 
         private async Task PutTaskDelay(int milliseconds)
@@ -471,7 +468,6 @@ namespace PcGameConsole
         {
             RunOnUiThread(() =>
             {
-                // existing UI init
                 HideLoadingGames();
                 ShowAddGames();
 
@@ -778,9 +774,7 @@ namespace PcGameConsole
                         if (File.Exists(configFile))
                         {
 
-                            List<string?> previousGames = File.ReadLines(configFile).ToList();
-
-                            foreach (string gameLine in previousGames)
+                            foreach (string gameLine in File.ReadLines(configFile))
                             {
                                 // Each line reads path,lastPlayed,timePlayed. Missing or empty
                                 // fields become MinValue, so "C:\g.exe" alone gives LastTimePlayed
@@ -845,17 +839,17 @@ namespace PcGameConsole
         {
             try
             {
-                // 1. Clear the previously active stick
+                // Clear the previously active stick
                 stick = null;
 
                 // Every acquired pad is polled in parallel until any one reports input. The first
                 // pad with input wins, and the other loops end because stick is no longer null.
                 Parallel.ForEach(joySticks, joyStick =>
                 {
-                    // 2. Attempt to aquire the current controller
+                    // Attempt to aquire the current controller
                     if (joyStick.Acquire().IsSuccess)
                     {
-                        // 3. Stop when we found an active controller or another thread found one without waiting for all joyStick acquire
+                        // Stop when we found an active controller or another thread found one without waiting for all joyStick acquire
                         while (stick == null)
                         {
                             var state = joyStick.GetCurrentState();
@@ -926,7 +920,7 @@ namespace PcGameConsole
                                 break;
                             }
 
-                            // 4. Small delay to prevent tight looping
+                            // Small delay to prevent tight looping
                             Task.Delay(100).Wait();
                         }
                     }
@@ -951,8 +945,6 @@ namespace PcGameConsole
             {
                 if (!gameInProgress)
                 {
-                    JoystickState state = new();
-
                     try
                     {
 
@@ -974,7 +966,7 @@ namespace PcGameConsole
                             return;
                         }
 
-                        state = stick.GetCurrentState();
+                        JoystickState state = stick.GetCurrentState();
 
                         bool[] buttons = state.GetButtons();
 
@@ -1071,9 +1063,7 @@ namespace PcGameConsole
                 }
                 lastMoved = DateTime.Now;
 
-                Random random = new Random();
-
-                return random.Next(speed - 10, speed + 1);
+                return new Random().Next(speed - 10, speed + 1);
             }
             catch
             {
@@ -1306,12 +1296,9 @@ namespace PcGameConsole
         {
             try
             {
-                ServiceController[] scServices;
-                scServices = ServiceController.GetServices();
-
                 // Looks up the manager service by name. The status is read again after a 500 ms
                 // wait, and true is returned only if the service is Running.
-                ServiceController? watchService = scServices.ToList().FirstOrDefault(s => s.ServiceName == "PCGameConsoleManager");
+                ServiceController watchService = ServiceController.GetServices().FirstOrDefault(s => s.ServiceName == "PCGameConsoleManager");
                 if (watchService != null && watchService.Status == ServiceControllerStatus.Stopped)
                 {
                     watchService.Start();
@@ -1329,10 +1316,7 @@ namespace PcGameConsole
         {
             try
             {
-                ServiceController[] scServices;
-                scServices = ServiceController.GetServices();
-
-                var watchService = scServices.ToList().FirstOrDefault(s => s.ServiceName == "PCGameConsoleManager");
+                var watchService = ServiceController.GetServices().FirstOrDefault(s => s.ServiceName == "PCGameConsoleManager");
                 if (watchService != null && watchService.Status == ServiceControllerStatus.Running)
                 {
                     watchService.Stop();

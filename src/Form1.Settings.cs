@@ -483,7 +483,7 @@ namespace PcGameConsole
         /// </summary>
         private void RestartVGamepadManager()
         {
-            Task.Run(new Action(() =>
+            Task.Run(() =>
             {
                 try
                 {
@@ -502,7 +502,7 @@ namespace PcGameConsole
                     ShowMessageToUser(ex.Message, "Warning");
                     HideLoadingBar();
                 }
-            }));
+            });
 
         }
         private void SelectedValueChanged(object sender, EventArgs e)

@@ -563,9 +563,7 @@ namespace PcGameConsole
         private void IncreaseAppUsage()
         {
             string introConfigPath = GetDataFolder() + @"\Intro.config";
-            bool ItExists = File.Exists(introConfigPath);
-
-            if (ItExists)
+            if (File.Exists(introConfigPath))
             {
                 Int64 timesUsed = 1;
                 string usage = File.ReadAllText(introConfigPath);
@@ -881,7 +879,7 @@ namespace PcGameConsole
                 gameButton.BackColor = Color.Black;
                 gameButton.BorderStyle = BorderStyle.None;
                 gameButton.Tag = gameEXEPath;
-                gameButton.MouseClick += new MouseEventHandler(GameButtonHandler);
+                gameButton.MouseClick += GameButtonHandler;
                 gameButton.Cursor = myCursor;
 
                 // TimePlayed.MinValue means never played and shows 00:00. The hours count whole
@@ -982,9 +980,7 @@ namespace PcGameConsole
         {
             try
             {
-                string dataFolder = GetDataFolder();
                 string gameName = Path.GetFileNameWithoutExtension(gamePath);
-                string coverPath = Path.Combine(dataFolder, gameName + ".png");
 
                 using (OpenFileDialog openFileDialog = new OpenFileDialog())
                 {
