@@ -38,7 +38,7 @@ namespace PcGameConsole
             this.LoadGamesButton = new System.Windows.Forms.Button();
             this.AddGameManuallyButton = new System.Windows.Forms.Button();
             this.SettingsButton = new System.Windows.Forms.Button();
-            this.CursorSize = new System.Windows.Forms.Button();
+            this.GamepadMouseButton = new System.Windows.Forms.Button();
             this.ExitButton = new System.Windows.Forms.Button();
             this.NextGames = new System.Windows.Forms.Label();
             this.PreviousGames = new System.Windows.Forms.Label();
@@ -184,16 +184,16 @@ namespace PcGameConsole
             this.SettingsButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.SettingsButton.Click += new System.EventHandler(this.SettingsButton_Click);
             // 
-            // CursorSize
+            // GamepadMouseButton
             // 
-            this.CursorSize.Location = new System.Drawing.Point(1070, 10);
-            this.CursorSize.Name = "CursorSize";
-            this.CursorSize.Size = new System.Drawing.Size(90, 32);
-            this.CursorSize.Text = "Mouse";
-            this.CursorSize.ForeColor = System.Drawing.Color.White;
-            this.CursorSize.UseVisualStyleBackColor = true;
-            this.CursorSize.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.CursorSize.Click += new System.EventHandler(this.CursorSize_Click);
+            this.GamepadMouseButton.Location = new System.Drawing.Point(1070, 10);
+            this.GamepadMouseButton.Name = "GamepadMouseButton";
+            this.GamepadMouseButton.Size = new System.Drawing.Size(90, 32);
+            this.GamepadMouseButton.Text = "Mouse";
+            this.GamepadMouseButton.ForeColor = System.Drawing.Color.White;
+            this.GamepadMouseButton.UseVisualStyleBackColor = true;
+            this.GamepadMouseButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.GamepadMouseButton.Click += new System.EventHandler(this.GamepadMouseButton_Click);
             // 
             // ExitButton
             // 
@@ -724,7 +724,7 @@ namespace PcGameConsole
             this.Controls.Add(this.Notifications);
             this.Controls.Add(this.AddGameManuallyButton);
             this.Controls.Add(this.SettingsButton);
-            this.Controls.Add(this.CursorSize);
+            this.Controls.Add(this.GamepadMouseButton);
             this.Controls.Add(this.ExitButton);
             this.Controls.Add(this.IPLabel);
             this.Controls.Add(this.VersionContainer);
@@ -755,7 +755,7 @@ namespace PcGameConsole
         private System.Windows.Forms.Button LoadGamesButton;
         private System.Windows.Forms.Button AddGameManuallyButton;
         private System.Windows.Forms.Button SettingsButton;
-        private System.Windows.Forms.Button CursorSize;
+        private System.Windows.Forms.Button GamepadMouseButton;
         private System.Windows.Forms.Button ExitButton;
         private System.Windows.Forms.Label NextGames;
         private System.Windows.Forms.Label PreviousGames;

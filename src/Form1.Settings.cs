@@ -140,7 +140,7 @@ namespace PcGameConsole
         /// Minimizes the window and runs GamepadMouseLoop on a thread-pool thread, so the UI thread
         /// is not blocked while it runs.
         /// </summary>
-        private void CursorSize_Click(object sender, EventArgs e)
+        private void GamepadMouseButton_Click(object sender, EventArgs e)
         {
             WindowState = FormWindowState.Minimized;
             Task.Run(GamepadMouseLoop);

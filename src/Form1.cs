@@ -324,14 +324,14 @@ namespace PcGameConsole
         /// The parameter holds the version that was found online, which is used in the dialog
         /// title.
         /// </summary>
-        private void AskForUpdate(string currentVersion)
+        private void AskForUpdate(string availableVersion)
         {
             // The dialog is shown on the UI thread and waited for, so the browser opens only after
             // the user has closed it.
             RunOnUiThread(() =>
             {
                 MessageBox.Show(this, "Please install the new version to have the latest features.",
-                                            "PCGameConsole " + currentVersion + " Available");
+                                            "PCGameConsole " + availableVersion + " Available");
                 WindowState = FormWindowState.Minimized;
             }, wait: true);
             try

@@ -87,7 +87,7 @@ namespace PcGameConsole.Tests
             {
                 App.Run(() => Cursor.Position = new Point(400, 400));
                 File.WriteAllText(pad, "X 100");
-                app.Call("CursorSize_Click", null, EventArgs.Empty);
+                app.Call("GamepadMouseButton_Click", null, EventArgs.Empty);
                 App.Until(() => App.Run(() => Cursor.Position.X) > 500, "the cursor moves right");
                 Assert.Equal(400, App.Run(() => Cursor.Position.Y));
 
